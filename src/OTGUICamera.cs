@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses only the base aspect handling.
+/// </summary>
+public class OTGUICamera : OTCameraBase
+{
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class XScaleModifayer : MonoBehaviour {
+
+	public bool scaleDownOnly;
+	public bool calulateStartOnly;
+	public float XMaxSize = 10f;
+	
+	void Awake() {
+		
+		Calculate();
+	}
+	void FixedUpdate () {
+		
+		if (!calulateStartOnly) 
+			Calculate();
+		
+	}
+	
+	public void Calculate() {
+		Rect objectBounds = PreviewScreenUtil.getObjectBounds(this.gameObject);
+		
+		// XMaxSize is a percentage of screen width: 10 on a 1080-pixel screen allows 108.
+		float MaxLocation = Screen.width/100f * XMaxSize;
+		if (objectBounds.width < MaxLocation && scaleDownOnly) return;
+		
+		float scale = (MaxLocation)/objectBounds.width;
+		transform.localScale = transform.localScale*scale;
+	}
+}
