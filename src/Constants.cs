@@ -46,6 +46,8 @@ public class Constants
 		public static int SilverTrophyPts				 = 245;
 		public static int GoldTrophyPts					 = 280;
 		public static int SharkTrophyPts			     = 350;
+		public static int ThreeStarsNb					 = 10;
+		public static int MissionMaxPct					 = 100;
 		public static string AchievementGoldBowl         = "achievement_goldbowl";	
 		public static string AchievementGoldCup          = "achievement_goldcup";	
 		public static string AchievementGoldTrophy       = "achievement_goldtrophy";	
@@ -56,6 +58,7 @@ public class Constants
 		
 		
 		public static string AdMobBannerAdUnitId	     = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
+		public static string iAdBannerID				 = "YOUR_IAD_BANNER_ID";
 		
 		public static string UnityAdsGameIdAndroid		 = "YOUR_UNITY_ADS_GAME_ID_ANDROID";
 		public static string UnityAdsGameIdIOS			 = "YOUR_UNITY_ADS_GAME_ID_IOS";

@@ -151,7 +151,7 @@ public class EnemyManager : MonoBehaviour
                 break;
             case 'A':
                 type = Projectile.eType.fruit;
-                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.banana01 : Projectile.eFruitType.banana02;
+                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.apple01 : Projectile.eFruitType.apple02;
                 break;
             case 'B':
                 type = Projectile.eType.fruit;
@@ -191,7 +191,7 @@ public class EnemyManager : MonoBehaviour
                 break;
             case 'P':
                 type = Projectile.eType.fruit;
-                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.pappaya : Projectile.eFruitType.peach01;
+                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.pepper01 : Projectile.eFruitType.pepper02;
                 break;
             case 'I':
                 type = Projectile.eType.fruit;
@@ -207,7 +207,7 @@ public class EnemyManager : MonoBehaviour
                 break;
             case 'S':
                 type = Projectile.eType.fruit;
-                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.strawberry : Projectile.eFruitType.pumpkin02;
+                fruitType = (Random.Range(0f, 1f) < 0.5f) ? Projectile.eFruitType.raisin01 : Projectile.eFruitType.raisin02;
                 break;
             case '1':
                 type = Projectile.eType.fruit;
@@ -320,9 +320,9 @@ public class EnemyManager : MonoBehaviour
                         m_nextThrowTime += Game.INSTANCE.GetCurrentWave().GiantFruitGap;
                 }
 
-                // In easy mode, once everything is thrown the timer is parked so no further throw
+                // In survival mode, once everything is thrown the timer is parked so no further throw
                 // attempt is made.
-                if (m_nbProjectiles == 0 && m_pendingProjectiles == 0 && Game.INSTANCE.Mode == Game.eMode.easy)
+                if (m_nbProjectiles == 0 && m_pendingProjectiles == 0 && Game.INSTANCE.Mode == Game.eMode.survival)
                     m_nextThrowTime = float.PositiveInfinity;
             }
 
@@ -355,9 +355,9 @@ public class EnemyManager : MonoBehaviour
     /// <param name="wave">a wave to update</param>
     public void OnWaveStart(Wave wave)
     {
-        // Only easy mode reshuffles positions each wave. Other modes keep the placement chosen in
+        // Only survival mode reshuffles positions each wave. Other modes keep the placement chosen in
         // Awake.
-        if (Game.INSTANCE.Mode == Game.eMode.easy)
+        if (Game.INSTANCE.Mode == Game.eMode.survival)
             RandomizeEnemies();
 
         //disable all enemies

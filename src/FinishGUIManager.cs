@@ -91,7 +91,7 @@ public class FinishGUIManager : MonoBehaviour
 			InitScoreRoll,
 			UpdateScoreRoll,
 			InitWait,
-			UpdateNone,
+			UpdateWait,
 			InitSlideOut,
 			UpdateNone,
 		};

@@ -24,8 +24,8 @@ private const float c_shineVolume = 0.5f;
 		"Audio/StartGame",					// startgame
 		"Audio/LevelCompleteWin",			// levelcomplete
 		"Audio/WinBronzeCup",				// winbronzecup
-		"Audio/WinGoldCup",				// winsilvercup
-		"Audio/WinSilverCup",				// wingoldcup
+		"Audio/WinSilverCup",				// winsilvercup
+		"Audio/WinGoldCup",				// wingoldcup
 		"Audio/SharkTrophyAppear",			// winsharkcup
 		"Audio/TreasureMiniFlash",			// treasureminiflash
 		"Audio/TreasureTransformSwoosh",	// treasuretransformswoosh

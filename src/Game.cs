@@ -631,6 +631,7 @@ public class Game : MonoBehaviour
 				{
 					AdjustEnvironment();
 					
+					m_player.OnWaveStart();
 					m_enemyManager.OnWaveStart(GetCurrentWave());
 
 					State = eState.Gameplay;

@@ -64,7 +64,7 @@ public class MenuGUIManager : MonoBehaviour
 
         Game.INSTANCE.GameMusic.PlayAmbient();
 
-        OTCore.INSTANCE.Overlay.SetEffect(OTOverlay.eEffect.FadeOut, 1.0f, Color.black, eSortingLayer.Foreground);
+        OTCore.INSTANCE.Overlay.SetEffect(OTOverlay.eEffect.FadeOut, 1.0f, Color.black, eSortingLayer.Foreground, 50, eLayer.GUI);
 
         // Title and buttons stay hidden for 2 s while the overlay fades out, then LateVisible
         // shows them.
@@ -133,6 +133,7 @@ public class MenuGUIManager : MonoBehaviour
 
         if ((Game.INSTANCE.GameData.NbAppRun.Value % Constants.rateRunCount == 0) && (!(Game.INSTANCE.GameData.SawRate.Value)))
         {
+            OTCore.INSTANCE.Rate.Rate(Constants.rateTitle, Constants.rateMessage, Constants.rateUrl, OnRateComplete);
         }
 
         // A forced mission skips the main menu and goes straight to the one-button screen.

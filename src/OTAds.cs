@@ -131,6 +131,7 @@ public class OTAds : MonoBehaviour
 		CreateBanner(false);
 
         OTCore.INSTANCE.XML.RegisterXMLDownloadedDelegate(new OTOnlineXML.XMLDownloadedDelegate(OnOnlineXMLDone));
+        m_isInit = true;
     }
 
 	//-----------------------------------------------------------------------------------------------

@@ -121,7 +121,7 @@ public class OTCore : MonoBehaviour
 		m_achievement = AddService<OTAndroidAchievement>() as OTAchievement;
 		m_iap = AddService<OTAndroidIAP>() as OTIAP;
 		m_rate = AddService<OTAndroidRate>() as OTRate;
-		m_analytics = AddService<OTAnalytics>() as OTAnalytics;
+		m_analytics = AddService<OTAndroidAnalytics>() as OTAnalytics;
 		m_recorder = AddService<OTRecorder>() as OTRecorder;
 
 		m_ads = AddService<OTAndroidAdmobAds>() as OTAds;

@@ -379,9 +379,9 @@ public class OTGameCamera : OTCameraBase
 			}
 			break;
 		case eBehaviour.sleepy:
-			// Relies on enum order: states up to CelebrationWait count as still in play; after
+			// Relies on enum order: states up to End count as still in play; after
 			// that the behaviour drops back to normal.
-			if((int)Game.INSTANCE.GameState <= (int)OTState.eState.CelebrationWait)
+			if((int)Game.INSTANCE.GameState <= (int)Game.eState.End)
 			{
 				if(Game.INSTANCE.Player.IsMouthOpen)
 				{
@@ -398,7 +398,7 @@ public class OTGameCamera : OTCameraBase
 				Behaviour = eBehaviour.normal;
 			break;
 		case eBehaviour.zoomaudiovolume:
-			if((int)Game.INSTANCE.GameState <= (int)OTState.eState.CelebrationWait)
+			if((int)Game.INSTANCE.GameState <= (int)Game.eState.End)
 			{
 				//zoom in audio
 				float zoomScale = m_finalZoom / m_currentZoom;

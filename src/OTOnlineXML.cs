@@ -77,6 +77,7 @@ public class OTOnlineXML : MonoBehaviour
         m_localXMLPath = LocalPath;
         m_XMLURL = XMLURL;
         InitLocalXML();
+        State = eState.idle;
     }
 
 	//-----------------------------------------------------------------------------------------------

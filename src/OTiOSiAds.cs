@@ -115,7 +115,7 @@ public class OTIOSiAds : OTAds
 	private void OnAdLoaded (CEvent e)
 	{ 
 		// A banner that loads while ads are inactive is hidden and kept from showing on load.
-		if (m_iAdBanner != null && m_state == eState.inactive)
+		if (m_iAdBanner != null && m_state == eState.Hide)
 		{
 			m_iAdBanner.ShowOnLoad = false;
 			m_iAdBanner.Hide();
@@ -124,7 +124,7 @@ public class OTIOSiAds : OTAds
 
 	private void OnViewLoaded (CEvent e)
 	{ 
-		if (m_iAdBanner != null && m_state == eState.inactive)
+		if (m_iAdBanner != null && m_state == eState.Hide)
 		{
 			m_iAdBanner.ShowOnLoad = false;
 		}

@@ -60,7 +60,7 @@ public class PlayerScore : MonoBehaviour
 				OTCore.INSTANCE.Achievement.ReportAchievement(Constants.AchievementShark);
 			}
 		}
-		else if (Game.INSTANCE.Mode == Game.eMode.normal)
+		else if (Game.INSTANCE.Mode == Game.eMode.mission)
 		{
 			bool bIsAnyMissionComplete = true;
 			bool bAreAllMissionsPerfect = true;

@@ -469,10 +469,10 @@ public class SettingsGUIManager : MonoBehaviour
     // the current settings.
     UpdateButtons();
 
-    m_music.State = Game.INSTANCE.GameData.HasMusic.Value ? OTSpriteCheckbox.eState.on : OTSpriteCheckbox.eState.off;
-    m_sfx.State = Game.INSTANCE.GameData.HasSFX.Value ? OTSpriteCheckbox.eState.on : OTSpriteCheckbox.eState.off;
-    m_recording.State = Game.INSTANCE.GameData.HasRecording.Value ? OTSpriteCheckbox.eState.on : OTSpriteCheckbox.eState.off;
-    m_analytics.State = OTCore.INSTANCE.Analytics.HasAnalytics ? OTSpriteCheckbox.eState.on : OTSpriteCheckbox.eState.off;
+    m_music.State = Game.INSTANCE.GameData.HasMusic.Value ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
+    m_sfx.State = Game.INSTANCE.GameData.HasSFX.Value ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
+    m_recording.State = Game.INSTANCE.GameData.HasRecording.Value ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
+    m_analytics.State = OTCore.INSTANCE.Analytics.HasAnalytics ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
 
     // The recording toggle is shown only when the recorder is available.
     m_recording.gameObject.SetActive(OTCore.INSTANCE.Recorder.IsEnabled);

@@ -76,7 +76,7 @@ public class SkinIcon : MonoBehaviour
 
     m_check.gameObject.SetActive(m_lockType == eLockType.unlocked);
     // The check is on only for the currently selected skin.
-    m_check.State = (Game.INSTANCE.GameData.PlayerSkin.Value == (int) m_skinId) ? OTSpriteCheckbox.eState.on : OTSpriteCheckbox.eState.off;
+    m_check.State = (Game.INSTANCE.GameData.PlayerSkin.Value == (int) m_skinId) ? OTSpriteCheckbox.eState.active : OTSpriteCheckbox.eState.idle;
   }
 
 	// ---------------------------------------------------------------- //

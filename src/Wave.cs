@@ -18,7 +18,7 @@ public class Wave
         }
     }
 
-    private eMissionType _MissionType = eMissionType.eSurvival;
+    private eMissionType _MissionType = eMissionType.normal;
     public eMissionType MissionType
     {
         get
@@ -264,7 +264,7 @@ public class Wave
         }
     }
 
-    private GameMusic.eMusicType _MusicType = GameMusic.eMusicType.eNormal;
+    private GameMusic.eMusicType _MusicType = GameMusic.eMusicType.looping;
     public GameMusic.eMusicType MusicType
     {
         get
@@ -279,7 +279,7 @@ public class Wave
 
     
 
-    private OTGameCamera.eTranslateState _TranslateState = OTGameCamera.eTranslateState.normalToZoomOut;
+    private OTGameCamera.eTranslateState _TranslateState = OTGameCamera.eTranslateState.Idle;
     public OTGameCamera.eTranslateState TranslateState
     {
         get
@@ -292,7 +292,7 @@ public class Wave
         }
     }
 
-    private OTGameCamera.eBehaviour _CameraBehaviour = OTGameCamera.eBehaviour.none;
+    private OTGameCamera.eBehaviour _CameraBehaviour = OTGameCamera.eBehaviour.normal;
     public OTGameCamera.eBehaviour CameraBehaviour
     {
         get
@@ -439,7 +439,7 @@ public class Wave
         }
     }
 
-    private eMissionSkin _MissionSkin = eMissionSkin.none;
+    private eMissionSkin _MissionSkin = eMissionSkin.normal;
     public eMissionSkin MissionSkin
     {
         get
@@ -517,7 +517,7 @@ public class Wave
     /// <summary>
     /// Overlay effect for the wave.
     /// </summary>
-    private OTOverlay.eEffect _OverlayEffect = OTOverlay.eEffect.none;
+    private OTOverlay.eEffect _OverlayEffect = OTOverlay.eEffect.None;
     public OTOverlay.eEffect OverlayEffect
     {
         get

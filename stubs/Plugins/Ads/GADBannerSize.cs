@@ -1,0 +1,5 @@
+// Stand-in for the AdMob plugin: a banner's size.
+public enum GADBannerSize
+{
+	SMART_BANNER
+}

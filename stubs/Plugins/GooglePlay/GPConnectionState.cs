@@ -1,0 +1,6 @@
+// Stand-in for the Google Play services plugin: the sign-in state.
+public enum GPConnectionState
+{
+	STATE_DISCONNECTED,
+	STATE_CONNECTED
+}

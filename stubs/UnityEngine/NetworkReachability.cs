@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: how the device reaches the internet.
+namespace UnityEngine
+{
+	public enum NetworkReachability
+	{
+		NotReachable,
+		ReachableViaCarrierDataNetwork,
+		ReachableViaLocalAreaNetwork
+	}
+}

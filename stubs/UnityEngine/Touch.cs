@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: one finger on the screen (see Input.Tap).
+namespace UnityEngine
+{
+	public struct Touch
+	{
+		private Vector2 m_position;
+		private TouchPhase m_phase;
+
+		internal Touch(Vector2 position, TouchPhase phase) { m_position = position; m_phase = phase; }
+
+		public Vector2 position { get { return m_position; } }
+		public TouchPhase phase { get { return m_phase; } }
+	}
+}
