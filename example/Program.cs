@@ -14,9 +14,13 @@ public static class Program
 		GameObject game = new GameObject("Game");
 		game.AddComponent<Game>();
 
-		UnityHost.Run(seconds);
+		Transform core = OTCore.INSTANCE.transform;
+		for (int i = 0; i < core.childCount; i++)
+			Debug.Log("OTCore service up: " + core.GetChild(i).name);
+		Debug.Log("Settings document loaded: videoad nbsurvivalforad = " + OTCore.INSTANCE.XML.GetInt("videoad", "nbsurvivalforad")
+			+ ", unityad probability = " + OTCore.INSTANCE.XML.GetFloat("unityad", "probability"));
 
-		Debug.Log("Settings: videoad nbsurvivalforad = " + OTCore.INSTANCE.XML.GetInt("videoad", "nbsurvivalforad"));
+		UnityHost.Run(seconds);
 		return 0;
 	}
 }

@@ -26,6 +26,7 @@ namespace UnityEngine.Advertisements
 		{
 			m_initializedGameIds.Add(appId);
 			m_isInitialized = true;
+			Debug.Log("Unity Ads: initialised with " + appId);
 		}
 
 		// A video is ready once Initialize was called.

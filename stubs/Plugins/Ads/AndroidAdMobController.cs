@@ -17,6 +17,7 @@ public class AndroidAdMobController : PluginSingleton<AndroidAdMobController>
 	public void Init(string adUnitId)
 	{
 		m_initIds.Add(adUnitId);
+		Debug.Log("AdMob: initialised with " + adUnitId);
 	}
 
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)

@@ -40,6 +40,7 @@ public class AndroidInAppPurchaseManager : PluginSingleton<AndroidInAppPurchaseM
 	public void loadStore(string base64EncodedPublicKey)
 	{
 		m_isConnected = true;
+		UnityEngine.Debug.Log("Billing: store connected");
 		dispatchEvent(ON_BILLING_CONNECTED, new BillingResult(BillingResult.RESPONSE_OK, "Billing connected"));
 	}
 

@@ -20,6 +20,7 @@ public class GooglePlayConnection : PluginSingleton<GooglePlayConnection>
 			return;
 		}
 		m_state = GPConnectionState.STATE_CONNECTED;
+		UnityEngine.Debug.Log("Google Play sign-in: connected");
 		dispatchEvent(PLAYER_CONNECTED);
 	}
 
@@ -31,6 +32,7 @@ public class GooglePlayConnection : PluginSingleton<GooglePlayConnection>
 			return;
 		}
 		m_state = GPConnectionState.STATE_DISCONNECTED;
+		UnityEngine.Debug.Log("Google Play sign-in: disconnected");
 		dispatchEvent(PLAYER_DISCONNECTED);
 	}
 }
