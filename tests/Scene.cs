@@ -26,6 +26,12 @@ public static class Scene
 		UnityHost.Reset();
 		PlayerPrefs.DeleteAll();
 		Constants.ForcedMission = eMission.none;
+		// What the scripts keep in statics outlives the scene, as it would the engine's.
+		OTCore.IsCheating = false;
+		Set(typeof(OTIAP), "m_isInited", false);
+		Get<System.Collections.Generic.List<IAPConfig>>(typeof(OTIAP), "m_arIAPConfigs").Clear();
+		OTIAP.OnAnyPurchase = null;
+		OTIAP.OnAnyReset = null;
 		UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Finished;
 		// The settings document is fetched from this machine only (nothing listens there unless a test serves it).
 		Constants.settingsURLFormat = "http://127.0.0.1:9/settings{0}.xml";
