@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: saved values, kept in a file (FilePath) so they survive a restart.
+// Stand-in for the Unity engine: saved values, kept in a file (FilePath) so they survive a restart; a frame's changes
+// are written at its end.
 // One value a line: key, type and value separated by tabs; backslash, tab and line breaks escaped.
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ namespace UnityEngine
 	{
 		private static string m_filePath;
 		private static Dictionary<string, object> m_values;
+		private static bool m_isChanged;
 
 		// Default: the PLAYERPREFS_PATH environment variable, else PlayerPrefs.txt beside the program.
 		// Setting it makes the next read load that file.
@@ -44,13 +46,13 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			Values.Clear();
-			Write();
+			m_isChanged = true;
 		}
 
 		private static void Set(string key, object value)
 		{
 			Values[key] = value;
-			Write();
+			m_isChanged = true;
 		}
 
 		private static Dictionary<string, object> Values
@@ -76,8 +78,11 @@ namespace UnityEngine
 			}
 		}
 
-		private static void Write()
+		internal static void Write()
 		{
+			if (!m_isChanged)
+				return;
+			m_isChanged = false;
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in m_values)
 			{

@@ -68,6 +68,7 @@ namespace UnityEngine
 					DestroyNow(obj);
 			}
 			Input.EndFrame();
+			PlayerPrefs.Write();
 		}
 
 		// Steps until that much game time has passed or Application.Quit was called.
