@@ -28,6 +28,7 @@ public static class Scene
 		Constants.ForcedMission = eMission.none;
 		// What the scripts keep in statics outlives the scene, as it would the engine's.
 		OTCore.IsCheating = false;
+		Set(typeof(OTCore), "m_isAppQuitting", false);
 		Set(typeof(OTIAP), "m_isInited", false);
 		Get<System.Collections.Generic.List<IAPConfig>>(typeof(OTIAP), "m_arIAPConfigs").Clear();
 		OTIAP.OnAnyPurchase = null;

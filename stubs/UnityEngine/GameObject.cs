@@ -217,18 +217,20 @@ namespace UnityEngine
 			return clone;
 		}
 
-		// Instantiate, second half: every field of each component (up to Component) copied, with references
-		// to objects and components of the copied hierarchy pointed at their copies.
+		// Instantiate, second half: the fields that Unity saves with a component (all of an engine component's, a
+		// script's public ones, delegates aside) copied, arrays and lists as copies, with references to objects and
+		// components of the copied hierarchy pointed at their copies; the other fields keep a new component's values.
 		internal static void CopyFields(Dictionary<Object, Object> map)
 		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (!(pair.Key is Component) || pair.Key is Transform)
 					continue;
 				for (Type type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
-					foreach (FieldInfo field in type.GetFields(flags))
-						field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), map));
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly
+						| (type.Assembly == typeof(Component).Assembly ? BindingFlags.NonPublic : 0)))
+						if (!typeof(Delegate).IsAssignableFrom(field.FieldType))
+							field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), map));
 			}
 		}
 
@@ -236,11 +238,11 @@ namespace UnityEngine
 		{
 			if (value is Object obj)
 				return map.TryGetValue(obj, out Object copy) ? copy : value;
-			if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+			if (value is System.Collections.IList list && (value is Array || value.GetType().IsGenericType))
 			{
-				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++)
-					copy.SetValue(Remap(copy.GetValue(i), map), i);
+				System.Collections.IList copy = value is Array array ? (Array)array.Clone() : (System.Collections.IList)Activator.CreateInstance(value.GetType(), list);
+				for (int i = 0; i < copy.Count; i++)
+					copy[i] = Remap(copy[i], map);
 				return copy;
 			}
 			return value;
