@@ -90,6 +90,7 @@ public class ShopTests
 		Store.MarkPaid(Constants.IAP_noads);
 		Store.MarkPaid(Constants.IAP_skincthulhu);
 		Scene.Click(noAds);
+		Scene.Frames(1);
 		Assert.True(new GameData().HasNoAds.Value);
 		Assert.False(OTCore.INSTANCE.Ads.IsActive || OTCore.INSTANCE.VideoAds.IsActive);
 		Assert.False(noAds.enabled);
@@ -97,6 +98,7 @@ public class ShopTests
 		Assert.Equal("SUCCESS: THANK YOU\n\nADS ARE NOW\nDEACTIVATED", Popup());
 		ClosePopup();
 		Scene.Click(cthulhu);
+		Scene.Frames(1);
 		Assert.True(new GameData().HasCthulhu.Value);
 		Assert.False(cthulhu.enabled);
 		UnityHost.Run(1.5f);
@@ -114,6 +116,7 @@ public class ShopTests
 		PlayerPrefs.SetInt("PlayerSkin", (int)Player.eSkin.cthulhu);
 		Store.MarkPaid(Constants.IAP_noads);
 		Start();
+		Scene.Frames(2);
 		GameData data = Game.INSTANCE.GameData;
 		Assert.True(data.HasNoAds.Value);
 		Assert.False(data.HasCthulhu.Value);
@@ -132,6 +135,7 @@ public class ShopTests
 		Assert.Null(Popup());
 		UnityHost.Reset();
 		Start();
+		Scene.Frames(2);
 		Assert.False(Game.INSTANCE.GameData.HasNoAds.Value);
 		Assert.True(OTCore.INSTANCE.Ads.IsActive);
 		Assert.Empty(Debug.Errors);

@@ -1,4 +1,5 @@
 // Stand-in for the Android billing plugin: a store that connects and lists products, where nothing is owned and a purchase is refused unless a test marked the product paid.
+// As the native store does, it answers a request on a later frame, never inside the call.
 using System.Collections.Generic;
 
 public class AndroidInAppPurchaseManager : PluginSingleton<AndroidInAppPurchaseManager>
@@ -12,6 +13,7 @@ public class AndroidInAppPurchaseManager : PluginSingleton<AndroidInAppPurchaseM
 	private readonly List<string> m_purchaseRequests = new List<string>();
 	private readonly HashSet<string> m_paidSkus = new HashSet<string>();
 	private bool m_isConnected;
+	private readonly List<KeyValuePair<string, BillingResult>> m_answers = new List<KeyValuePair<string, BillingResult>>();
 
 	public AndroidInventory inventory { get { return m_inventory; } }
 
@@ -36,21 +38,21 @@ public class AndroidInAppPurchaseManager : PluginSingleton<AndroidInAppPurchaseM
 		m_products.Add(sku);
 	}
 
-	// Connects (the key is neither checked nor kept) and sends ON_BILLING_CONNECTED at once with a successful BillingResult.
+	// Connects (the key is neither checked nor kept) and answers ON_BILLING_CONNECTED with a successful BillingResult.
 	public void loadStore(string base64EncodedPublicKey)
 	{
 		m_isConnected = true;
 		UnityEngine.Debug.Log("Billing: store connected");
-		dispatchEvent(ON_BILLING_CONNECTED, new BillingResult(BillingResult.RESPONSE_OK, "Billing connected"));
+		Answer(ON_BILLING_CONNECTED, new BillingResult(BillingResult.RESPONSE_OK, "Billing connected"));
 	}
 
-	// Sends ON_RETRIVE_PRODUCTS_FINISHED at once with a successful BillingResult (the inventory is as MarkPaid left it).
+	// Answers ON_RETRIVE_PRODUCTS_FINISHED with a successful BillingResult (the inventory is as MarkPaid left it).
 	public void retrieveProducDetails()
 	{
-		dispatchEvent(ON_RETRIVE_PRODUCTS_FINISHED, new BillingResult(BillingResult.RESPONSE_OK, "Products retrieved"));
+		Answer(ON_RETRIVE_PRODUCTS_FINISHED, new BillingResult(BillingResult.RESPONSE_OK, "Products retrieved"));
 	}
 
-	// Sends ON_PRODUCT_PURCHASED at once: a successful BillingResult with the purchase when the product was marked
+	// Answers ON_PRODUCT_PURCHASED: a successful BillingResult with the purchase when the product was marked
 	// paid and the store is connected; otherwise a failed one (user cancelled, or billing unavailable before loadStore).
 	public void purchase(string sku)
 	{
@@ -69,6 +71,21 @@ public class AndroidInAppPurchaseManager : PluginSingleton<AndroidInAppPurchaseM
 		{
 			result = new BillingResult(BillingResult.RESPONSE_USER_CANCELED, "User cancelled the purchase");
 		}
-		dispatchEvent(ON_PRODUCT_PURCHASED, result);
+		Answer(ON_PRODUCT_PURCHASED, result);
+	}
+
+	private void Answer(string eventName, BillingResult result)
+	{
+		m_answers.Add(new KeyValuePair<string, BillingResult>(eventName, result));
+	}
+
+	private void Update()
+	{
+		List<KeyValuePair<string, BillingResult>> answers = new List<KeyValuePair<string, BillingResult>>(m_answers);
+		m_answers.Clear();
+		foreach (KeyValuePair<string, BillingResult> answer in answers)
+		{
+			dispatchEvent(answer.Key, answer.Value);
+		}
 	}
 }
