@@ -10,19 +10,11 @@ public class AnalyticsTests
 	internal static (OTSpriteButton survival, OTSpriteButton back) Menus()
 	{
 		Scene.Cameras();
-		GameObject menu = Scene.Make("Menu", null, typeof(MenuGUIManager));
-		Scene.Make("Title", menu.transform, typeof(OTGUIScreenAlign));
-		Transform buttons = Scene.Make("Buttons", menu.transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "mission", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		OTSpriteButton survival = Scene.Button("survival", buttons);
-		Transform pivot = Scene.Make("Pivot", Scene.Make("SurvivalSelect", null, typeof(SurvivalSelectGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "ClassicBtn", "ExtremeBtn", "LightningBtn", "SkinBtn" })
-			Scene.Button(name, pivot);
-		OTSpriteButton back = Scene.Button("BackBtn", pivot);
+		Transform survival = Scene.Menu().transform.FindChild("Buttons/survival");
+		Transform back = SurvivalScene.SelectScreen().transform.FindChild("Pivot/BackBtn");
 		UnityHost.Run(2.5f);
 		Assert.True(MenuGUIManager.INSTANCE.IsVisible);
-		return (survival, back);
+		return (survival.GetComponent<OTSpriteButton>(), back.GetComponent<OTSpriteButton>());
 	}
 
 	[Fact]

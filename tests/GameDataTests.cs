@@ -42,7 +42,6 @@ public class GameDataTests
 	public void SkinsUnlockByMissionProgress()
 	{
 		Scene.Reset();
-		OTCore.IsCheating = false;
 		Scene.Game();
 		GameData data = Game.INSTANCE.GameData;
 

@@ -4,24 +4,13 @@ using Xunit;
 // Job 4: the main menu (its buttons, the rate prompt every 5th start, the quit dialog on Back).
 public class MenuTests
 {
-	// The main menu as the scene holds it: a title aligned to the top of the GUI camera and the buttons.
-	internal static MenuGUIManager Menu()
-	{
-		GameObject menu = Scene.Make("Menu");
-		Scene.Make("Title", menu.transform, typeof(OTGUIScreenAlign)).GetComponent<OTGUIScreenAlign>().m_verticalAlign = OTGUIScreenAlign.eVerticalAlign.top;
-		Transform buttons = Scene.Make("Buttons", menu.transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		return menu.AddComponent<MenuGUIManager>();
-	}
-
 	// A start of the program with the cameras, the Game and the menu; the menu shows itself after 2 s.
 	internal static MenuGUIManager Start()
 	{
 		UnityHost.Reset();
 		Scene.Cameras();
 		Scene.Game();
-		MenuGUIManager menu = Menu();
+		MenuGUIManager menu = Scene.Menu();
 		Scene.Frames(1);
 		return menu;
 	}
@@ -126,7 +115,5 @@ public class MenuTests
 		Scene.Frames(1);
 		Assert.True(Application.IsQuitRequested);
 		Assert.Empty(Debug.Errors);
-		// OTCore keeps "quitting" in a static that Scene.Reset does not clear.
-		Scene.Set(typeof(OTCore), "m_isAppQuitting", false);
 	}
 }

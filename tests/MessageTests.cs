@@ -4,18 +4,6 @@ using Xunit;
 // Job 13: messages (popup queue, news from the settings document shown once, its link).
 public class MessageTests
 {
-	// The message window as the scene holds it: a pivot with back and link buttons, title and body.
-	internal static MessageGUIManager Messages()
-	{
-		GameObject root = Scene.Make("Message");
-		Transform pivot = Scene.Make("Pivot", root.transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Button("BackButton", pivot);
-		Scene.Button("LinkButton", pivot);
-		Scene.Text("Title", pivot);
-		Scene.Text("Body", pivot);
-		return root.AddComponent<MessageGUIManager>();
-	}
-
 	// The title of the message on screen.
 	internal static OTText Shown()
 	{
@@ -39,7 +27,7 @@ public class MessageTests
 			+ "<message id=\"n1\" title=\"NEW SHARK\" body=\"GO SEE\" link=\"http://news.example/1\" />"
 			+ "<message id=\"n2\" title=\"SECOND\" body=\"MORE\" /></messages></settings>");
 		MenuTests.Start();
-		MessageGUIManager messages = Messages();
+		MessageGUIManager messages = Scene.Messages();
 		Transform pivot = messages.transform.FindChild("Pivot");
 		UnityHost.Run(1.9f);
 		Assert.False(pivot.gameObject.activeSelf);
@@ -63,7 +51,7 @@ public class MessageTests
 
 		// Read once: not shown again on the next start.
 		MenuTests.Start();
-		pivot = Messages().transform.FindChild("Pivot");
+		pivot = Scene.Messages().transform.FindChild("Pivot");
 		UnityHost.Run(3f);
 		Assert.False(pivot.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("msgread_n2"));
@@ -75,7 +63,7 @@ public class MessageTests
 	{
 		Scene.Reset();
 		MenuTests.Start();
-		MessageGUIManager messages = Messages();
+		MessageGUIManager messages = Scene.Messages();
 		UnityHost.Run(2.5f);
 		OTCore.INSTANCE.GUI.SetGUILocked(true, 1f);
 		messages.QueuePopMessage(new GUIMessage("VIDEO_FAILED", "ERROR", "no internet"));

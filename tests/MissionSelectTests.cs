@@ -12,46 +12,10 @@ public class MissionSelectTests
 		Scene.Reset();
 		Scene.Cameras();
 		Scene.Game();
-		Transform buttons = Scene.Make("Buttons", Scene.Make("Menu", null, typeof(MenuGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Make("Title", buttons.parent, typeof(OTGUIScreenAlign));
-		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		Transform popup = Scene.Make("Pivot", Scene.Make("Message", null, typeof(MessageGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Button("BackButton", popup);
-		Scene.Button("LinkButton", popup);
-		Scene.Text("Title", popup);
-		Scene.Text("Body", popup);
-		GameObject tutorial = Scene.Make("Tutorial");
-		Scene.Button("Button", tutorial.transform);
-		Scene.Make("Tutorial_01", tutorial.transform);
-		Scene.Make("results_0", tutorial.transform);
-		tutorial.AddComponent<TutorialGUIManager>();
-		Transform pivot = Scene.Make("Pivot", Scene.Make("MissionSelect", null, typeof(MissionSelectGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "BackBtn", "ClassicBtn", "PremiumBtn", "SkinBtn" })
-			Scene.Button(name, pivot);
-		return pivot.parent.GetComponent<MissionSelectGUIManager>();
-	}
-
-	// A mission list with an icon (named after its mission) for each mission from..to.
-	private static MissionGUIManager List(string name, ePrize prize, int from, int to)
-	{
-		GameObject go = Scene.Make(name, null, typeof(MissionGUIManager));
-		Transform pivot = Scene.Make("Pivot", go.transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Button("BackButton", pivot);
-		Scene.Make("UnlockedPrize", pivot);
-		Scene.Make("LockedPrize", pivot);
-		for (int m = from; m <= to; m++)
-		{
-			GameObject icon = Scene.Make(((eMission)m).ToString(), pivot);
-			Scene.Button("Icon", icon.transform);
-			Scene.Make("Locked", icon.transform);
-			Scene.Make("UnlockParticles", Scene.Make("Unlocked", icon.transform).transform, typeof(ParticleSystem));
-			foreach (string text in new[] { "Name", "Percent", "PlayNow", "Unlock" })
-				Scene.Text(text, icon.transform);
-			icon.AddComponent<MissionIcon>().m_missionId = (eMission)m;
-		}
-		go.GetComponent<MissionGUIManager>().m_prize = prize;
-		return go.GetComponent<MissionGUIManager>();
+		Scene.Menu();
+		Scene.Messages();
+		PlayScene.TutorialScreen();
+		return PlayScene.MissionSelectScreen();
 	}
 
 	private static Transform Icon(MissionGUIManager list, eMission mission)
@@ -73,8 +37,8 @@ public class MissionSelectTests
 	public void TappingAnUnlockedMissionInTheClassicListStartsIt()
 	{
 		MissionSelectGUIManager select = Screens();
-		select.m_classicMission = List("Classic", ePrize.tophat, 0, 1);
-		select.m_premiumMission = List("Premium", ePrize.retro, 10, 10);
+		select.m_classicMission = PlayScene.MissionMenu("Classic", ePrize.tophat, 0, 1);
+		select.m_premiumMission = PlayScene.MissionMenu("Premium", ePrize.retro, 10, 10);
 		Scene.Frames(1);
 		UnityHost.Run(2.5f);
 
@@ -105,7 +69,7 @@ public class MissionSelectTests
 	public void EachMissionLocksByItsTypeAndUnlocksByProgressPurchaseOrCheat()
 	{
 		Screens();
-		MissionGUIManager list = List("All", ePrize.tophat, 0, 25);
+		MissionGUIManager list = PlayScene.MissionMenu("All", ePrize.tophat, 0, 25);
 		Scene.Frames(1);
 		list.Show();
 		for (int m = 0; m <= 25; m++)
@@ -140,16 +104,9 @@ public class MissionSelectTests
 		Assert.False(On(Icon(list, eMission.brocoline), "Unlocked"));
 		Assert.True(On(Icon(list, eMission.shark_bits), "Unlocked"));
 
-		try
-		{
-			OTCore.IsCheating = true;
-			Scene.Frames(1);
-			Assert.True(On(Icon(list, eMission.shark_night), "Unlocked"));
-		}
-		finally
-		{
-			OTCore.IsCheating = false;
-		}
+		OTCore.IsCheating = true;
+		Scene.Frames(1);
+		Assert.True(On(Icon(list, eMission.shark_night), "Unlocked"));
 		Assert.Empty(Debug.Errors);
 	}
 
@@ -157,8 +114,8 @@ public class MissionSelectTests
 	public void ThePrizeShowsUnlockedOnceItsMissionsAreDone()
 	{
 		Screens();
-		MissionGUIManager classic = List("Classic", ePrize.tophat, 0, 0);
-		MissionGUIManager premium = List("Premium", ePrize.retro, 10, 10);
+		MissionGUIManager classic = PlayScene.MissionMenu("Classic", ePrize.tophat, 0, 0);
+		MissionGUIManager premium = PlayScene.MissionMenu("Premium", ePrize.retro, 10, 10);
 		Scene.Frames(1);
 		GameData data = Game.INSTANCE.GameData;
 		for (int m = 0; m < 20; m++)
@@ -181,8 +138,8 @@ public class MissionSelectTests
 	public void AFinishedVideoUnlocksAPremiumMissionAndASkippedOneDoesNot()
 	{
 		MissionSelectGUIManager select = Screens();
-		select.m_classicMission = List("Classic", ePrize.tophat, 0, 0);
-		select.m_premiumMission = List("Premium", ePrize.retro, 10, 11);
+		select.m_classicMission = PlayScene.MissionMenu("Classic", ePrize.tophat, 0, 0);
+		select.m_premiumMission = PlayScene.MissionMenu("Premium", ePrize.retro, 10, 11);
 		Scene.Frames(1);
 		UnityHost.Run(2.5f);
 		Scene.Click(select.transform.FindChild("Pivot/PremiumBtn"));

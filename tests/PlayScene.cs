@@ -67,20 +67,8 @@ public static class PlayScene
 	// seconds on, the menu shows itself, or the one-button screen when Constants.ForcedMission is set.
 	public static MenuGUIManager MainMenu()
 	{
-		GameObject menu = Scene.Asleep("MenuGUI");
-		Scene.Make("Title", menu.transform, typeof(OTGUIScreenAlign));
-		Transform buttons = Scene.Make("Buttons", menu.transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		Menu = Scene.Wake(menu).AddComponent<MenuGUIManager>();
-
-		GameObject messages = Scene.Asleep("MessageGUI");
-		Transform pivot = Scene.Make("Pivot", messages.transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Button("BackButton", pivot);
-		Scene.Button("LinkButton", pivot);
-		Scene.Text("Title", pivot);
-		Scene.Text("Body", pivot);
-		Messages = Scene.Wake(messages).AddComponent<MessageGUIManager>();
+		Menu = Scene.Menu();
+		Messages = Scene.Messages();
 		Scene.Frames(1);
 		return Menu;
 	}
@@ -295,37 +283,63 @@ public static class PlayScene
 		Scene.Make("MissedPivot", panel);
 		Results = Scene.Wake(results).AddComponent<ResultsGUIManager>();
 
+		Tutorial = TutorialScreen();
+		OneButton = OneButtonScreen();
+		ClassicMissions = MissionMenu("ClassicMissionGUI", ePrize.tophat);
+		PremiumMissions = MissionMenu("PremiumMissionGUI", ePrize.retro);
+		MissionSelect = MissionSelectScreen();
+		MissionSelect.m_classicMission = ClassicMissions;
+		MissionSelect.m_premiumMission = PremiumMissions;
+	}
+
+	// The tutorial a mission opens with until it has been seen.
+	public static TutorialGUIManager TutorialScreen()
+	{
 		GameObject tutorial = Scene.Asleep("TutorialGUI");
 		Scene.Button("Button", tutorial.transform);
 		Scene.Make("Tutorial_01", tutorial.transform, typeof(SpriteRenderer));
 		Scene.Make("results_0", tutorial.transform, typeof(SpriteRenderer));
-		Tutorial = Scene.Wake(tutorial).AddComponent<TutorialGUIManager>();
+		return Scene.Wake(tutorial).AddComponent<TutorialGUIManager>();
+	}
 
+	// The one-button screen that starts a forced mission.
+	public static OneButtonGUIManager OneButtonScreen()
+	{
 		GameObject oneButton = Scene.Asleep("OneButtonGUI");
-		panel = Scene.Make("Results", oneButton.transform).transform;
+		Transform panel = Scene.Make("Results", oneButton.transform).transform;
 		Scene.Button("button", panel);
 		Scene.Text("Title", panel);
-		OneButton = Scene.Wake(oneButton).AddComponent<OneButtonGUIManager>();
+		return Scene.Wake(oneButton).AddComponent<OneButtonGUIManager>();
+	}
 
-		ClassicMissions = MissionMenu("ClassicMissionGUI", ePrize.tophat);
-		PremiumMissions = MissionMenu("PremiumMissionGUI", ePrize.retro);
+	// The mission select screen with its four buttons; its two lists are set before its Start (the next frame).
+	public static MissionSelectGUIManager MissionSelectScreen()
+	{
 		GameObject select = Scene.Asleep("MissionSelectGUI");
 		Transform pivot = Scene.Make("Pivot", select.transform, typeof(OTGUIScreenAlign)).transform;
 		foreach (string name in new[] { "BackBtn", "ClassicBtn", "PremiumBtn", "SkinBtn" })
 			Scene.Button(name, pivot);
-		MissionSelect = select.AddComponent<MissionSelectGUIManager>();
-		MissionSelect.m_classicMission = ClassicMissions;
-		MissionSelect.m_premiumMission = PremiumMissions;
-		Scene.Wake(select);
+		return Scene.Wake(select).AddComponent<MissionSelectGUIManager>();
 	}
 
-	private static MissionGUIManager MissionMenu(string name, ePrize prize)
+	// A mission list and its prize, with an icon (named after its mission) for each mission from..to, if any.
+	public static MissionGUIManager MissionMenu(string name, ePrize prize, int from = 0, int to = -1)
 	{
 		GameObject menu = Scene.Asleep(name);
 		Transform pivot = Scene.Make("Pivot", menu.transform, typeof(OTGUIScreenAlign)).transform;
 		Scene.Button("BackButton", pivot);
 		Scene.Make("UnlockedPrize", pivot, typeof(SpriteRenderer));
 		Scene.Make("LockedPrize", pivot, typeof(SpriteRenderer));
+		for (int m = from; m <= to; m++)
+		{
+			GameObject icon = Scene.Make(((eMission)m).ToString(), pivot);
+			Scene.Button("Icon", icon.transform);
+			Scene.Make("Locked", icon.transform);
+			Scene.Make("UnlockParticles", Scene.Make("Unlocked", icon.transform).transform, typeof(ParticleSystem));
+			foreach (string text in new[] { "Name", "Percent", "PlayNow", "Unlock" })
+				Scene.Text(text, icon.transform);
+			icon.AddComponent<MissionIcon>().m_missionId = (eMission)m;
+		}
 		MissionGUIManager manager = menu.AddComponent<MissionGUIManager>();
 		manager.m_prize = prize;
 		Scene.Wake(menu);

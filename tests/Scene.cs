@@ -113,6 +113,39 @@ public static class Scene
 		return Make("Game", null, typeof(Game)).GetComponent<Game>();
 	}
 
+	// The main menu as the scene holds it: a title aligned to the top of the GUI camera, and the six buttons.
+	public static MenuGUIManager Menu()
+	{
+		GameObject menu = Make("Menu");
+		Make("Title", menu.transform, typeof(OTGUIScreenAlign)).GetComponent<OTGUIScreenAlign>().m_verticalAlign = OTGUIScreenAlign.eVerticalAlign.top;
+		Transform buttons = Make("Buttons", menu.transform, typeof(OTGUIScreenAlign)).transform;
+		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
+			Button(name, buttons);
+		return menu.AddComponent<MenuGUIManager>();
+	}
+
+	// The message popup: a pivot with back and link buttons, title and body.
+	public static MessageGUIManager Messages()
+	{
+		GameObject root = Make("Message");
+		Transform pivot = Make("Pivot", root.transform, typeof(OTGUIScreenAlign)).transform;
+		Button("BackButton", pivot);
+		Button("LinkButton", pivot);
+		Text("Title", pivot);
+		Text("Body", pivot);
+		return root.AddComponent<MessageGUIManager>();
+	}
+
+	// The shop: a pivot with its store buttons (its Start registers the products and connects the store).
+	public static ShopGUIManager Shop()
+	{
+		GameObject root = Make("Shop", null, typeof(ShopGUIManager));
+		Transform pivot = Make("Pivot", root.transform, typeof(OTGUIScreenAlign)).transform;
+		foreach (string name in new[] { "NoAdsButton", "CthulhuButton", "RestoreButton", "BackButton" })
+			Button(name, pivot);
+		return root.GetComponent<ShopGUIManager>();
+	}
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)

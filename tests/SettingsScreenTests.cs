@@ -28,7 +28,7 @@ public class SettingsScreenTests
 	{
 		MenuGUIManager menu = MenuTests.Start();
 		Transform pivot = Settings().transform.FindChild("Pivot");
-		MessageTests.Messages();
+		Scene.Messages();
 		UnityHost.Run(2f);
 		Scene.Click(menu.transform.FindChild("Buttons").FindChild("settings"));
 		UnityHost.Run(1.5f);
@@ -146,16 +146,11 @@ public class SettingsScreenTests
 		Assert.Equal(0, Game.INSTANCE.GameData.GetMissionPercent(2));
 		Open();
 		Assert.Equal(0, Game.INSTANCE.GameData.GetMissionPercent(2));
-		GameObject oneButton = Scene.Make("OneButton");
-		Transform results = Scene.Make("Results", oneButton.transform).transform;
-		Scene.Button("button", results);
-		Scene.Text("Title", results);
-		oneButton.AddComponent<OneButtonGUIManager>();
+		PlayScene.OneButtonScreen();
 		Keys(KeyCode.K, KeyCode.A, KeyCode.R, KeyCode.O, KeyCode.E);
 		Assert.Equal(eMission.karaoke, Constants.ForcedMission);
 		Assert.True(OTCore.INSTANCE.GUI.IsGameUIHidden);
 		Assert.True(OneButtonGUIManager.INSTANCE.IsShowing);
 		Assert.Empty(Debug.Errors);
-		OTCore.IsCheating = false;
 	}
 }

@@ -18,24 +18,15 @@ public class ShopTests
 	// The app started again: a fresh scene that keeps the saved data.
 	private static void Start(string savedSettings = null)
 	{
-		// OTIAP keeps its registrations in a static list; a new run of the app starts without them.
+		// OTIAP keeps its registrations in a static list that UnityHost.Reset leaves; a new run of the app starts without them.
 		Scene.Get<List<IAPConfig>>(typeof(OTIAP), "m_arIAPConfigs").Clear();
 		if (savedSettings != null)
 			PlayerPrefs.SetString("SETTINGSXML", savedSettings);
 		Scene.Cameras();
 		Scene.Game();
-		Transform buttons = Scene.Make("Buttons", Scene.Make("Menu", null, typeof(MenuGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Make("Title", buttons.parent, typeof(OTGUIScreenAlign));
-		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		s_popup = Scene.Make("Pivot", Scene.Make("Message", null, typeof(MessageGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Button("BackButton", s_popup);
-		Scene.Button("LinkButton", s_popup);
-		Scene.Text("Title", s_popup);
-		Scene.Text("Body", s_popup);
-		Transform pivot = Scene.Make("Pivot", Scene.Make("Shop", null, typeof(ShopGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "NoAdsButton", "CthulhuButton", "RestoreButton", "BackButton" })
-			Scene.Button(name, pivot);
+		Scene.Menu();
+		s_popup = Scene.Messages().transform.FindChild("Pivot");
+		Scene.Shop();
 		Scene.Frames(1);
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -14,16 +13,10 @@ public class SkinsTests
 	{
 		Scene.Reset();
 		PlayerPrefs.SetInt("FirstRun", 0);
-		Scene.Get<List<IAPConfig>>(typeof(OTIAP), "m_arIAPConfigs").Clear();
 		Scene.Cameras();
 		Scene.Game();
-		Transform buttons = Scene.Make("Buttons", Scene.Make("Menu", null, typeof(MenuGUIManager)).transform, typeof(OTGUIScreenAlign)).transform;
-		Scene.Make("Title", buttons.parent, typeof(OTGUIScreenAlign));
-		foreach (string name in new[] { "mission", "survival", "leaderboards", "achievements", "shop", "settings" })
-			Scene.Button(name, buttons);
-		s_popup = Pivot("Message", typeof(MessageGUIManager), "BackButton", "LinkButton");
-		Scene.Text("Title", s_popup);
-		Scene.Text("Body", s_popup);
+		Scene.Menu();
+		s_popup = Scene.Messages().transform.FindChild("Pivot");
 		Transform unlock = Pivot("Unlock", typeof(IAPMessageGUIManager), "BackButton", "BuyButton");
 		Transform skins = Pivot("Skins", typeof(SkinsGUIManager), "BackButton");
 		for (Player.eSkin skin = Player.eSkin.normal; skin < Player.eSkin.qty; skin++)
@@ -42,8 +35,8 @@ public class SkinsTests
 				icon.m_unlockMessage = unlock.parent.GetComponent<IAPMessageGUIManager>();
 		}
 		// Made after the skins screen: the stand-in store answers within the shop's Start, which must find the screen started.
-		Pivot("Shop", typeof(ShopGUIManager), "NoAdsButton", "CthulhuButton", "BackButton");
-		return Pivot("MissionSelect", typeof(MissionSelectGUIManager), "BackBtn", "ClassicBtn", "PremiumBtn", "SkinBtn").parent.GetComponent<MissionSelectGUIManager>();
+		Scene.Shop();
+		return PlayScene.MissionSelectScreen();
 	}
 
 	// A screen: its manager on a root, and a "Pivot" with the named buttons.

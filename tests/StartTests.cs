@@ -39,11 +39,8 @@ public class StartTests
 	public void TheShopInTheSceneConnectsTheStoreAtStart()
 	{
 		Scene.Reset();
-		Scene.Set(typeof(OTIAP), "m_isInited", false);
 		Scene.Game();
-		Transform pivot = Scene.Make("Pivot", Scene.Make("Shop", null, typeof(ShopGUIManager)).transform).transform;
-		foreach (string name in new[] { "NoAdsButton", "CthulhuButton", "BackButton" })
-			Scene.Button(name, pivot);
+		Scene.Shop();
 		Scene.Frames(2);
 
 		AndroidInAppPurchaseManager store = AndroidInAppPurchaseManager.instance;

@@ -16,12 +16,7 @@ public static class SurvivalScene
 		game.GameData.SawTutorial.Value = true;
 		((GameObject)Resources.Load("Prefabs/Player")).GetComponent<Player>().m_totalResist = 20;
 		PlayScene.MainMenu();
-
-		GameObject select = Scene.Asleep("SurvivalSelectGUI");
-		Transform pivot = Scene.Make("Pivot", select.transform, typeof(OTGUIScreenAlign)).transform;
-		foreach (string name in new[] { "BackBtn", "ClassicBtn", "ExtremeBtn", "LightningBtn", "SkinBtn" })
-			Scene.Button(name, pivot);
-		Select = Scene.Wake(select).AddComponent<SurvivalSelectGUIManager>();
+		Select = SelectScreen();
 
 		GameObject finish = Scene.Asleep("FinishGUI");
 		Transform results = Scene.Make("Results", finish.transform, typeof(OTGUIScreenAlign)).transform;
@@ -49,6 +44,16 @@ public static class SurvivalScene
 		Scene.Wake(finish);
 		Scene.Frames(1);
 		return game;
+	}
+
+	// The survival select screen: a pivot with Back, the three modes and the skins.
+	public static SurvivalSelectGUIManager SelectScreen()
+	{
+		GameObject select = Scene.Asleep("SurvivalSelectGUI");
+		Transform pivot = Scene.Make("Pivot", select.transform, typeof(OTGUIScreenAlign)).transform;
+		foreach (string name in new[] { "BackBtn", "ClassicBtn", "ExtremeBtn", "LightningBtn", "SkinBtn" })
+			Scene.Button(name, pivot);
+		return Scene.Wake(select).AddComponent<SurvivalSelectGUIManager>();
 	}
 
 	// The shark ate that many fruits this run, then starves: the finish screen rolls them and waits for a tap.
