@@ -25,16 +25,12 @@ public class OTAndroidAnalytics : OTAnalytics
 	{
 		if (HasAnalytics)
 		{
-			// An event sent before initialization only triggers initialization and is itself not
-			// sent.
+			// An event sent before initialization triggers initialization and is then sent.
 			if (!m_isInitialized)
 			{
 				Initialize();
 			}
-			else
-			{
-				AndroidGoogleAnalytics.instance.SendEvent(category, action, label);
-			}
+			AndroidGoogleAnalytics.instance.SendEvent(category, action, label);
 		}
 	}
 

@@ -210,7 +210,7 @@ public class OTGameCamera : OTCameraBase
 				transform.localEulerAngles = new Vector3(0,0, m_spiralTimer * m_curSpin);
 			}
 			//dampen when we've stopped the wave
-			else if(Mathf.Abs(transform.localEulerAngles.z) > 1 || m_spiralTimer != 0)
+			else if(Mathf.Abs(Mathf.DeltaAngle(0, transform.localEulerAngles.z)) > 1 || m_spiralTimer != 0)
 			{
 				m_curSpin = 0;
 				m_curSpinVel = 0;
@@ -222,7 +222,7 @@ public class OTGameCamera : OTCameraBase
 			// The spiral hides only once the roll has settled within 1 degree of level.
 			if(!m_isSpiralActive && m_isSpiralVisible)
 			{
-				if(Mathf.Abs(transform.localEulerAngles.z) <= 1)
+				if(Mathf.Abs(Mathf.DeltaAngle(0, transform.localEulerAngles.z)) <= 1)
 				{
 					SetSpiralVisible(false);
 					transform.localEulerAngles = Vector3.zero;

@@ -259,8 +259,9 @@ public class OTOnlineXML : MonoBehaviour
         {
             if (www.error == null)
             {
-                // Saved before parsing, so the latest download becomes the local copy used on the
-                // next launch.
+                // Parsed before it is saved, so a broken download throws into the error state and the
+                // copy in use stays; a good one becomes the local copy used on the next launch.
+                new XmlDocument().LoadXml(www.text);
                 PlayerPrefs.SetString(c_localSaveName, www.text);
                 InitLocalXML();
                 // The delegates were already called inside InitLocalXML. The downloaded state

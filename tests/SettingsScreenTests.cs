@@ -88,15 +88,15 @@ public class SettingsScreenTests
 		Check(pivot, "AnalyticsCheck");
 		Assert.Equal(("analytics", "enable", "false"), sent[sent.Count - 1]);
 		Assert.Equal(0, PlayerPrefs.GetInt(OTAnalytics.HAS_ANALYTICS_PREF, 1));
-		int count = sent.Count;
-		OTCore.INSTANCE.Analytics.SendEvent("Main Menu", "Button Click", "Shop");
-		Assert.Equal(count, sent.Count);
 		// The screen says why the data is wanted.
 		Scene.Frames(1);
 		Assert.Equal("ANALYTICS", MessageTests.Shown().Text);
 
+		// Started opted out, opting in starts tracking and sends its event.
+		pivot = Open();
+		sent = AndroidGoogleAnalytics.instance.SentEvents;
 		Check(pivot, "AnalyticsCheck");
-		Assert.Equal(("analytics", "enable", "true"), sent[sent.Count - 1]);
+		Assert.Equal(("analytics", "enable", "true"), Assert.Single(sent));
 		Assert.True(OTCore.INSTANCE.Analytics.HasAnalytics);
 		Assert.Empty(Debug.Errors);
 	}

@@ -89,15 +89,23 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void AFailedDownloadKeepsTheBundledSettingsAndIsRetriedAfterTheErrorWait()
+	public void ABrokenDownloadKeepsTheSettingsInUseAndIsRetriedAfterTheErrorWait()
 	{
 		Scene.Reset();
 		int port = FreePort();
-		PointAt(port);
+		HttpListener portal = Serve("<html><body>Sign in to the network", port);
 		Scene.Game();
 		Scene.Frames(5);
 		Assert.Equal(3f, OTCore.INSTANCE.XML.GetInt("videoad", "nbsurvivalforad"));
 
+		// The next start reads the copy in use and brings every service up.
+		UnityHost.Reset();
+		Scene.Game();
+		Scene.Frames(5);
+		Assert.NotNull(OTCore.INSTANCE.VideoAds);
+		Assert.Equal(3f, OTCore.INSTANCE.XML.GetInt("videoad", "nbsurvivalforad"));
+
+		portal.Stop();
 		using HttpListener server = Serve(Document(7, "1.0", 2014), port);
 		UnityHost.Run(25f);
 		Assert.Equal(3f, OTCore.INSTANCE.XML.GetInt("videoad", "nbsurvivalforad"));

@@ -18,7 +18,7 @@ public class WeatherTests
 
 		GoHome(game);
 		Assert.Equal(OTOverlay.eEffect.None, OTCore.INSTANCE.Overlay.CurrentEffect);
-		Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(camera.localEulerAngles.z, 0f)), 0f, 0.1f);
+		Assert.False(camera.FindChild("Spiral").FindChild("Spin").gameObject.activeSelf);
 		Assert.Empty(Debug.Errors);
 	}
 

@@ -52,7 +52,8 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-		public Vector3 localEulerAngles { get { return m_localEulerAngles; } set { m_localEulerAngles = value; } }
+		// Angles are read back as Unity reads them from the rotation: each in [0, 360).
+		public Vector3 localEulerAngles { get { return Wrap(m_localEulerAngles); } set { m_localEulerAngles = value; } }
 
 		public Vector3 position
 		{
@@ -72,7 +73,7 @@ namespace UnityEngine
 		// Euler angles add up along the hierarchy.
 		public Vector3 eulerAngles
 		{
-			get { return m_parent == null ? m_localEulerAngles : m_parent.eulerAngles + m_localEulerAngles; }
+			get { return Wrap(m_parent == null ? m_localEulerAngles : m_parent.eulerAngles + m_localEulerAngles); }
 			set { m_localEulerAngles = m_parent == null ? value : value - m_parent.eulerAngles; }
 		}
 
@@ -95,6 +96,15 @@ namespace UnityEngine
 		private Vector3 WorldScale { get { return m_parent == null ? m_localScale : Multiply(m_parent.WorldScale, m_localScale); } }
 
 		private static Vector3 Multiply(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+
+		private static Vector3 Wrap(Vector3 angles) { return new Vector3(Wrap(angles.x), Wrap(angles.y), Wrap(angles.z)); }
+
+		private static float Wrap(float angle)
+		{
+			float wrapped = angle % 360f;
+			wrapped = wrapped < 0f ? wrapped + 360f : wrapped;
+			return wrapped >= 360f ? 0f : wrapped;
+		}
 
 		private static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
