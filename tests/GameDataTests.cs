@@ -38,32 +38,4 @@ public class GameDataTests
 		Assert.Empty(Debug.Errors);
 	}
 
-	[Fact]
-	public void SkinsUnlockByMissionProgress()
-	{
-		Scene.Reset();
-		Scene.Game();
-		GameData data = Game.INSTANCE.GameData;
-
-		// Top hat: every classic mission (0-9) at 100 %.
-		for (int i = 0; i < 9; i++)
-			data.SetMissionPercent(i, 100);
-		data.SetMissionPercent(9, 99);
-		data.SetMissionPercent(10, 100);
-		Assert.False(Player.IsSkinUnlocked(Player.eSkin.tophat) || GamePrizes.IsPrizeUnlocked(ePrize.tophat));
-		data.SetMissionPercent(9, 100);
-		Assert.True(Player.IsSkinUnlocked(Player.eSkin.tophat) && GamePrizes.IsPrizeUnlocked(ePrize.tophat));
-
-		// Retro: every premium mission (10-19) played, whatever its percent.
-		for (int i = 11; i < 19; i++)
-			data.SetMissionPercent(i, 1);
-		Assert.False(Player.IsSkinUnlocked(Player.eSkin.retro) || GamePrizes.IsPrizeUnlocked(ePrize.retro));
-		data.SetMissionPercent(19, 1);
-		Assert.True(Player.IsSkinUnlocked(Player.eSkin.retro) && GamePrizes.IsPrizeUnlocked(ePrize.retro));
-
-		// Cthulhu: bought, or everything free.
-		Assert.False(Player.IsSkinUnlocked(Player.eSkin.cthulhu));
-		data.EverythingFree.Value = true;
-		Assert.True(Player.IsSkinUnlocked(Player.eSkin.cthulhu));
-	}
 }

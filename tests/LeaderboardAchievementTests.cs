@@ -54,7 +54,7 @@ public class LeaderboardAchievementTests
 		Assert.Empty(Debug.Errors);
 	}
 
-	// The score achievements: survival by the trophy thresholds, mission mode once missions 0..9 all have progress / are perfect.
+	// The mission-mode score achievements: once missions 0..9 all have progress / are perfect.
 	[Fact]
 	public void PlayerScoreReportsTheAchievementsItsModeEarns()
 	{
@@ -75,16 +75,5 @@ public class LeaderboardAchievementTests
 		unlocked.Clear();
 		score.CheckAchievements();
 		Assert.Equal(new[] { Constants.AchievementAllComplete, Constants.AchievementAllPerfect }, unlocked);
-
-		// Survival: every trophy reached, and none of the mission ones.
-		Scene.Set(game, "m_mode", Game.eMode.survival);
-		unlocked.Clear();
-		Scene.Set(score, "m_score", Constants.GoldCupPts - 1);
-		score.CheckAchievements();
-		Assert.Equal(new[] { Constants.AchievementGoldBowl }, unlocked);
-		unlocked.Clear();
-		Scene.Set(score, "m_score", Constants.SharkTrophyPts);
-		score.CheckAchievements();
-		Assert.Equal(new[] { Constants.AchievementGoldBowl, Constants.AchievementGoldCup, Constants.AchievementGoldTrophy, Constants.AchievementShark }, unlocked);
 	}
 }

@@ -34,7 +34,6 @@ public class SkinsTests
 			if (skin == Player.eSkin.cthulhu)
 				icon.m_unlockMessage = unlock.parent.GetComponent<IAPMessageGUIManager>();
 		}
-		// Made after the skins screen: the stand-in store answers within the shop's Start, which must find the screen started.
 		Scene.Shop();
 		return PlayScene.MissionSelectScreen();
 	}

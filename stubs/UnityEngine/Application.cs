@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void OpenURL(string url)
 		{
@@ -43,7 +43,6 @@ namespace UnityEngine
 			LoadedLevels.Clear();
 			IsQuitRequested = false;
 			targetFrameRate = -1;
-			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
 }

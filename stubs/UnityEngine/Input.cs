@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static Vector3 acceleration { get; set; }
+		public static Vector3 acceleration { get; private set; }
 		public static Vector3 mousePosition { get { return m_mousePosition; } }
 
 		// A pressed key is down, and held, for one frame.

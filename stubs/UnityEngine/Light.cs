@@ -3,17 +3,14 @@ namespace UnityEngine
 {
 	public enum LightType
 	{
-		Spot,
 		Directional,
-		Point,
-		Area
+		Point
 	}
 
 	public enum LightRenderMode
 	{
 		Auto,
-		ForcePixel,
-		ForceVertex
+		ForcePixel
 	}
 
 	public class Light : Behaviour

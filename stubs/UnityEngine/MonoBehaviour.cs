@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { UnityHost.CancelInvoke(this, methodName); }
 
-		public void CancelInvoke() { UnityHost.CancelInvoke(this, null); }
-
 		public void StartCoroutine(string methodName) { UnityHost.StartCoroutine(this, methodName); }
 
 		public void StopAllCoroutines() { UnityHost.StopCoroutines(this); }

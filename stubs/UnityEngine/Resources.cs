@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: loads the text files of <AppContext.BaseDirectory>/Resources as TextAssets;
+// Stand-in for the Unity engine: loads the XML files of <AppContext.BaseDirectory>/Resources as TextAssets;
 // anything else (prefabs, audio, materials, art: engine assets) is not there and gives null, unless a test
 // hands in a prefab it built (AddPrefab, stand-in only).
 using System;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public sealed class Resources
 	{
-		private static readonly string[] m_textExtensions = { ".txt", ".xml", ".json", ".csv", ".html", ".htm", ".bytes", ".yaml", ".fnt" };
+		private static readonly string[] m_textExtensions = { ".xml" };
 
 		private static readonly Dictionary<string, GameObject> m_prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
 

@@ -1,9 +1,9 @@
-// Stand-in for the Unity engine: the screen size in pixels (settable; landscape 1280 x 720 by default).
+// Stand-in for the Unity engine: the screen size in pixels (landscape 1280 x 720).
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 	}
 }

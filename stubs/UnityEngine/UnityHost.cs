@@ -79,10 +79,10 @@ namespace UnityEngine
 				Step();
 		}
 
-		// Destroys every object at once, sets the time to 0, clears input and Application's records and quit state.
 		// The app goes to the background (true) or comes back (false): OnApplicationPause to every script.
 		public static void Pause(bool isPaused) { SendToAll("OnApplicationPause", isPaused); }
 
+		// Destroys every object at once, sets the time to 0, clears input and Application's records and quit state.
 		public static void Reset()
 		{
 			for (int pass = 0; pass < 10 && Objects.Count > 0; pass++)
@@ -216,7 +216,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour target, string method)
 		{
-			m_timers.RemoveAll(t => ReferenceEquals(t.Target, target) && (method == null || t.Method == method));
+			m_timers.RemoveAll(t => ReferenceEquals(t.Target, target) && t.Method == method);
 		}
 
 		// Due timers in time order; they fire on disabled and inactive scripts too, but not on destroyed ones.

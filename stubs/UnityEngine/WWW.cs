@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: a real HTTP GET (or a file:// read) run in the background.
+// Stand-in for the Unity engine: a real HTTP GET run in the background.
 using System;
-using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -28,11 +27,6 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
-				{
-					m_text = File.ReadAllText(new Uri(url).LocalPath);
-					return;
-				}
 				using (HttpResponseMessage response = await m_client.GetAsync(url))
 				{
 					if (response.IsSuccessStatusCode)

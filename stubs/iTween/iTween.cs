@@ -98,7 +98,7 @@ public class iTween : MonoBehaviour
 	// By "x", "y", "z" degrees added to the local Euler angles.
 	public static void RotateAdd(GameObject target, Hashtable args) { Launch(target, eKind.RotateAdd, args); }
 
-	// To "color" (or only the alpha to "alpha") on the sprite's colour, else the renderer's material colour.
+	// To "color" on the sprite's colour, else the renderer's material colour.
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, eKind.FadeTo, args); }
 
 	private static iTween Launch(GameObject target, eKind kind, Hashtable args)
@@ -198,11 +198,7 @@ public class iTween : MonoBehaviour
 				break;
 			case eKind.FadeTo:
 				m_fromColor = ReadColor();
-				m_toColor = m_args.ContainsKey("color") ? (Color)m_args["color"] : m_fromColor;
-				if (m_args.ContainsKey("alpha"))
-				{
-					m_toColor.a = ToFloat(m_args["alpha"]);
-				}
+				m_toColor = (Color)m_args["color"];
 				break;
 		}
 	}

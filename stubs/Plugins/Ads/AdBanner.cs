@@ -1,25 +1,20 @@
 // Stand-in helper for the ad plugins: a banner; it loads on the frame after it is made, appearing then if ShowOnLoad is set.
-using UnityEngine;
 using UnionAssets.FLE;
 
 public class AdBanner : EventDispatcherBase
 {
 	private readonly int m_id;
-	private readonly TextAnchor m_anchor;
 	private bool m_isLoaded;
 	private bool m_isOnScreen;
 
 	public bool ShowOnLoad;
 
-	public AdBanner(int id, TextAnchor anchor)
+	public AdBanner(int id)
 	{
 		m_id = id;
-		m_anchor = anchor;
 	}
 
 	public int id { get { return m_id; } }
-
-	public TextAnchor Anchor { get { return m_anchor; } }
 
 	public bool IsLoaded { get { return m_isLoaded; } }
 

@@ -23,7 +23,7 @@ public class AndroidAdMobController : PluginSingleton<AndroidAdMobController>
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
 		m_lastId++;
-		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(m_lastId, anchor, size);
+		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(m_lastId);
 		m_banners.Add(banner);
 		return banner;
 	}

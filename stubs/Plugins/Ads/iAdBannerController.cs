@@ -1,4 +1,4 @@
-// Stand-in for the iAd plugin: banners (each loads on the next frame) and interstitials (load and finish at once when asked), counting what it was asked.
+// Stand-in for the iAd plugin: banners (each loads on the next frame) and interstitials (load and finish at once when asked).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,17 +12,9 @@ public class iAdBannerController : PluginSingleton<iAdBannerController>
 	private readonly List<iAdBanner> m_banners = new List<iAdBanner>();
 	private int m_lastId;
 
-	// The banners made and not destroyed, oldest first.
-	public List<iAdBanner> Banners { get { return m_banners; } }
-
-	// How many times an interstitial was loaded and shown.
-	public int InterstitialLoads { get; private set; }
-	public int InterstitialShows { get; private set; }
-
 	// Sends INTERSTITIAL_AD_WILL_LOAD, then INTERSTITIAL_AD_DID_LOAD_ACTION, at once (no data).
 	public void LoadInterstitialAd()
 	{
-		InterstitialLoads++;
 		dispatchEvent(INTERSTITIAL_AD_WILL_LOAD);
 		dispatchEvent(INTERSTITIAL_AD_DID_LOAD_ACTION);
 	}
@@ -30,14 +22,13 @@ public class iAdBannerController : PluginSingleton<iAdBannerController>
 	// The player watches and closes it: INTERSTITIAL_AD_ACTION_DID_FINISH is sent at once (no data).
 	public void ShowInterstitialAd()
 	{
-		InterstitialShows++;
 		dispatchEvent(INTERSTITIAL_AD_ACTION_DID_FINISH);
 	}
 
 	public iAdBanner CreateAdBanner(TextAnchor anchor)
 	{
 		m_lastId++;
-		iAdBanner banner = new iAdBanner(m_lastId, anchor);
+		iAdBanner banner = new iAdBanner(m_lastId);
 		m_banners.Add(banner);
 		return banner;
 	}

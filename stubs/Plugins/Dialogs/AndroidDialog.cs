@@ -6,6 +6,6 @@ public class AndroidDialog : BaseDialog
 
 	public static AndroidDialog Create(string title, string message)
 	{
-		return Show<AndroidDialog>(title, message);
+		return Show<AndroidDialog>(title);
 	}
 }

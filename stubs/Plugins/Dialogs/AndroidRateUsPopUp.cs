@@ -5,11 +5,9 @@ public class AndroidRateUsPopUp : BaseDialog
 {
 	private string m_url;
 
-	public string Url { get { return m_url; } }
-
 	public static AndroidRateUsPopUp Create(string title, string message, string url)
 	{
-		AndroidRateUsPopUp popup = Show<AndroidRateUsPopUp>(title, message);
+		AndroidRateUsPopUp popup = Show<AndroidRateUsPopUp>(title);
 		popup.m_url = url;
 		return popup;
 	}

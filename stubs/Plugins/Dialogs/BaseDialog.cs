@@ -11,14 +11,11 @@ public abstract class BaseDialog : EventDispatcher
 	private static readonly List<BaseDialog> m_open = new List<BaseDialog>();
 
 	private string m_title;
-	private string m_message;
 
 	// Test hook: the dialogs shown and not yet answered, oldest first.
 	public static List<BaseDialog> Open { get { return m_open; } }
 
 	public string Title { get { return m_title; } }
-
-	public string Message { get { return m_message; } }
 
 	// Test hook: answers the dialog as the player would (see Close).
 	public void Answer(AndroidDialogResult result) { Close((int)result); }
@@ -46,12 +43,11 @@ public abstract class BaseDialog : EventDispatcher
 	}
 
 	// A new open dialog of that type on its own object.
-	protected static T Show<T>(string title, string message) where T : BaseDialog
+	protected static T Show<T>(string title) where T : BaseDialog
 	{
 		GameObject dialogObject = new GameObject(typeof(T).Name);
 		T dialog = dialogObject.AddComponent<T>();
 		dialog.m_title = title;
-		dialog.m_message = message;
 		m_open.Add(dialog);
 		return dialog;
 	}

@@ -3,6 +3,6 @@ public class IOSRateUsPopUp : BaseDialog
 {
 	public static IOSRateUsPopUp Create(string title, string message)
 	{
-		return Show<IOSRateUsPopUp>(title, message);
+		return Show<IOSRateUsPopUp>(title);
 	}
 }

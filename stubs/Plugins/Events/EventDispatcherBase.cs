@@ -38,7 +38,7 @@ namespace UnionAssets.FLE
 				return;
 			}
 
-			CEvent e = new CEvent(eventName, data, m_owner);
+			CEvent e = new CEvent(data, m_owner);
 			foreach (Delegate listener in listeners.ToArray())
 			{
 				Action plain = listener as Action;
