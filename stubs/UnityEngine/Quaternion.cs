@@ -57,11 +57,6 @@ namespace UnityEngine
 				(xz - wy) * p.x + (yz + wx) * p.y + (1f - (xx + yy)) * p.z);
 		}
 
-		private static float ToDegrees(double radians)
-		{
-			double d = radians * 180.0 / Math.PI % 360.0;
-			float f = (float)(d <= 0 ? d + 360.0 : d);
-			return f >= 360f ? 0f : f;
-		}
+		private static float ToDegrees(double radians) { return Transform.Wrap((float)(radians * 180.0 / Math.PI)); }
 	}
 }

@@ -99,7 +99,8 @@ namespace UnityEngine
 
 		private static Vector3 Wrap(Vector3 angles) { return new Vector3(Wrap(angles.x), Wrap(angles.y), Wrap(angles.z)); }
 
-		private static float Wrap(float angle)
+		// An angle in degrees as read back from a rotation: in [0, 360).
+		internal static float Wrap(float angle)
 		{
 			float wrapped = angle % 360f;
 			wrapped = wrapped < 0f ? wrapped + 360f : wrapped;
