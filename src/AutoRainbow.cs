@@ -55,8 +55,8 @@ public class AutoRainbow : MonoBehaviour
 			else
 			{
 				    HSBColor hsb = HSBColor.FromColor(m_curColor);
-				    // Hue is clamped to the 0–1 range.
-				    hsb.h = Mathf.Clamp01(hsb.h + OTCore.INSTANCE.Time.DeltaTime * m_speed);
+				    // Hue wraps around in the 0–1 range, so the colour keeps cycling.
+				    hsb.h = (hsb.h + OTCore.INSTANCE.Time.DeltaTime * m_speed) % 1f;
 				    m_curColor = hsb.ToColor();
 					if (!m_overwriteAlpha)
 					{

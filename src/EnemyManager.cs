@@ -456,6 +456,8 @@ public class EnemyManager : MonoBehaviour
             m_nbProjectiles = m_pattern.Length;
         else
             m_nbProjectiles = wave.NbProjectiles;
+        // A survival wave ends with one throw still pending; the new wave counts only its own.
+        m_pendingProjectiles = 0;
 
         m_bombProbability = wave.BombProbability;
         m_windProbability = wave.WindProbability;

@@ -82,7 +82,7 @@ public class Fly : MonoBehaviour
 			        0
 					);
 
-				if (IsCursorAbove(Input.mousePosition))
+				if (Input.GetMouseButtonDown(0) && IsCursorAbove(Input.mousePosition))
 				{
 					Die();
 				}

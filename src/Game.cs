@@ -224,14 +224,17 @@ public class Game : MonoBehaviour
 		// already holds one fixed step.
 		m_stateTime += OTCore.INSTANCE.Time.FixedDeltaTime;
 
-		// Escape is checked before the state update. A pause requested on this tick is raised
-		// before the current state's logic runs.
-		UpdateControls();
-	
 		if(m_delUpdate != null)
 		{
 			m_delUpdate();
 		}
+	}
+
+	// A key press lasts one rendered frame, which may hold no fixed step or several, so Escape is
+	// read here.
+	void Update()
+	{
+		UpdateControls();
 	}
 
 	void OnApplicationPause (bool isPaused)

@@ -168,7 +168,8 @@ public class GameMusic : MonoBehaviour
 			return;
 		}
  
-		// Sets the track
+		// Sets the track; a fade-out still running would stop it.
+		m_state			= eState.none;
 		m_musicPlaying	= music;
 		m_music.clip	= Resources.Load<AudioClip>(c_arSongNames[(int)m_musicPlaying]);
 		// The loop flag and the pitch come from the current wave, so the wave must be set before
@@ -206,6 +207,11 @@ public class GameMusic : MonoBehaviour
 	{
 		if(m_ambient.isPlaying)
 		{
+			// Still fading out: fade back in from where it is.
+			if(m_ambientState == eAmbientState.fadeoutambient)
+			{
+				m_ambientState = eAmbientState.fadeinambient;
+			}
 			return;
 		}
 

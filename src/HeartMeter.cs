@@ -60,9 +60,9 @@ private const int c_totalHunger = 12;
 	{
 		for (int i = 0; i < m_arHungerIcons.Length; i++)
 		{
-			m_arFullIcons[i].SetActive( isVisible);
-			m_arHalfIcons[i].SetActive( isVisible);
-			m_arEmptyIcons[i].SetActive( isVisible);
+			m_arFullIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.full);
+			m_arHalfIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.half);
+			m_arEmptyIcons[i].SetActive( isVisible && m_arHungerStates[i] == eHungerState.empty);
 		}
 	}
 

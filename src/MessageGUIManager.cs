@@ -27,7 +27,7 @@ public class MessageGUIManager : MonoBehaviour
 
     /// <summary>
     /// xml shows unread feed messages on the main menu; popup drains the queued error messages.
-    /// Queuing a popup switches the state, and showing a feed message switches it back.
+    /// Queuing a popup switches the state, and it switches back once the last popup is closed.
     /// </summary>
     private eState m_state = eState.xml;
     private bool m_isShowing = false;
@@ -128,6 +128,10 @@ public class MessageGUIManager : MonoBehaviour
             // Removed only after Show, so the first queued message is the one displayed.
             m_popMessages.RemoveAt(0);
         }
+        else if (m_popMessages.Count == 0 && m_currentMessage == null)
+        {
+            m_state = eState.xml;
+        }
     }
 
     GUIMessage GetNewMessage()
@@ -200,8 +204,8 @@ public class MessageGUIManager : MonoBehaviour
         m_pivot.GetComponent<OTGUIScreenAlign>().IsActive = false;
         iTween.ScaleTo(gameObject, iTween.Hash("x", 0f, "y", 0f, "time", 0.25f, "easetype", iTween.EaseType.easeInBack) );
 
-        // Only feed messages with an id are marked read; popups are never persisted.
-        if (m_currentMessage != null && (m_state == eState.xml) && m_currentMessage.id != string.Empty)
+        // Only feed messages with an id are marked read, even while a popup waits; popups are never persisted.
+        if (m_currentMessage != null && m_messages.Contains(m_currentMessage) && m_currentMessage.id != string.Empty)
         {
             PlayerPrefs.SetInt("msgread_" + m_currentMessage.id, 1);
         }
@@ -215,7 +219,7 @@ public class MessageGUIManager : MonoBehaviour
 
     void OnLink()
     {
-        if (!m_isShowing)
+        if (!m_isShowing || m_currentMessage == null)
         {
             return;
         }

@@ -128,7 +128,7 @@ public class MissionIcon : MonoBehaviour
             {
                 // With no connection the error is queued for the popup system rather than trying
                 // to load an ad.
-                MessageGUIManager.INSTANCE.QueuePopMessage(new GUIMessage("VIDEO_FAILED", "ERROR", "\n\no internet\nconnection\n\nplease try again", string.Empty));
+                MessageGUIManager.INSTANCE.QueuePopMessage(new GUIMessage("VIDEO_FAILED", "ERROR", "\n\nno internet\nconnection\n\nplease try again", string.Empty));
             }
         }else
         {

@@ -93,8 +93,11 @@ public class OTGradientBackground : MonoBehaviour
             m_cam.orthographicSize = OTCameras.INSTANCE.GameCamera.FullScreen;
         }
 
-        // Create Bounds
-        m_mesh = new Mesh();
+        // Create Bounds once; later camera updates move its corners.
+        if (m_mesh == null)
+        {
+            m_mesh = new Mesh();
+        }
         // Depth -z puts every corner on the world z=0 plane. The top edge is measured down from
         // the top of the screen. The bottom edge is based on the shorter side: on a 1080x1920
         // screen with height 1, it sits at 960 - 0.5*1080 = 420 px.

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Xml;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /*
  * OTOnlineXML
@@ -111,8 +112,8 @@ public class OTOnlineXML : MonoBehaviour
                 if (child.Name == childName)
                 {
                     string value = child.Attributes.GetNamedItem(attributeName).Value;
-                    // Exact "1.0" and "0.0" are matched as text. Other values go through
-                    // float.TryParse with the current culture's number format.
+                    // Exact "1.0" and "0.0" are matched as text. Other values are read with the
+                    // document's own number format (a dot), whatever the device's locale.
                     if (value == "1.0")
                     {
                         val = 1;
@@ -123,7 +124,7 @@ public class OTOnlineXML : MonoBehaviour
                     }
                     else
                     {
-						float.TryParse(value, out val);
+						float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out val);
 
                     }
 

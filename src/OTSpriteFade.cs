@@ -40,6 +40,8 @@ public class OTSpriteFade : MonoBehaviour
 			// Restarts the timer so that every fade begins from t = 0.
 			m_stateTimer = 0;
 			m_state = value;
+			// The state can be set before Awake runs (an inactive object), so it is run on demand.
+			if( m_stateDelegates == null )Awake();
 			InitState();
 		}
 	}

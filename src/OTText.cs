@@ -4,9 +4,9 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class OTText : MonoBehaviour
 {
-	public string Text { get{ return m_textMesh.text; } 
+	public string Text { get{ if( m_textMesh == null )Init(); return m_textMesh.text; } 
 		set{ 
-			// Text can be set before Awake runs, so the mesh is fetched on demand.
+			// Text can be read or set before Awake runs, so the mesh is fetched on demand.
 			if( m_textMesh == null )Init();
 			m_textMesh.text = value;
 		}

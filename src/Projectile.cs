@@ -292,9 +292,16 @@ public class Projectile : MonoBehaviour
                     else if (Game.INSTANCE.Player.IsPlaying)
                     {
                         Game.INSTANCE.Player.Starve(true);
-                        // A giant that reaches here has no bounce path if it was given a path by
-                        // the caller, and UpdateBounce reads m_bouncePath.
-                        State = eState.bounce;
+                        // A giant given a path by the caller has no bounce path, so it is destroyed
+                        // like a fruit without one.
+                        if (m_bouncePath == null)
+                        {
+                            DestroyImmediate(gameObject);
+                        }
+                        else
+                        {
+                            State = eState.bounce;
+                        }
                     }
                     else
                     {
@@ -319,7 +326,7 @@ public class Projectile : MonoBehaviour
                 OTCore.INSTANCE.Time.Speed = 0.0f;
 
                 // Wind projectile, destroy them on ground.
-                if (Type == eType.wind || !Game.INSTANCE.Player.IsPlaying)
+                if (Type == eType.wind || Game.INSTANCE.Player == null || !Game.INSTANCE.Player.IsPlaying)
                 {
                     Game.INSTANCE.Rain.DoWindSplash(transform.position);
                     DestroyImmediate(gameObject);
@@ -367,7 +374,7 @@ public class Projectile : MonoBehaviour
             float distLeft = (1.0f - lerp) * m_path.TotalDistance;
             if (lerp >= c_slowDownNormTime && Type == eType.bomb && distLeft <= c_minSlowDownDistance)
             {
-                if (Game.INSTANCE.Player.IsMouthOpen)
+                if (Game.INSTANCE.Player != null && Game.INSTANCE.Player.IsMouthOpen)
                 {
                     // Player ate a bomb. (force slow mo near end of projectile path)
                     OTCore.INSTANCE.Time.Target = Mathf.Max(1.0f - lerp, c_slowDownTimeScale);

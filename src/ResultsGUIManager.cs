@@ -180,7 +180,7 @@ public class ResultsGUIManager : MonoBehaviour
 			m_results.gameObject.SetActive(true);
 			
 			// The panel starts one screen height above and drops to y = 0.
-			m_results.transform.position += new Vector3(0, OTCameras.INSTANCE.GUICamera.camera.orthographicSize * 2, 0);
+			m_results.transform.position = new Vector3(m_results.transform.position.x, OTCameras.INSTANCE.GUICamera.camera.orthographicSize * 2, m_results.transform.position.z);
 			iTween.MoveTo(m_results.gameObject, iTween.Hash(
 				"y", 0f,
 				"time", 0.75f,

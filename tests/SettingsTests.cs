@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -75,6 +76,20 @@ public class SettingsTests
 		Scene.Frames(5);
 		Assert.Equal(5f, xml.GetInt("videoad", "nbsurvivalforad"));
 		Assert.Equal(0.25f, xml.GetFloat("unityad", "probability"));
+		// The same on a device whose locale writes decimals with a comma.
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Assert.Equal(0.25f, xml.GetFloat("unityad", "probability"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
 		Assert.Equal("3", heard[0]);
 		Assert.Equal("5", heard[heard.Count - 1]);
 

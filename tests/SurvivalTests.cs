@@ -89,6 +89,8 @@ public class SurvivalTests
 		Assert.Same(player, game.Player);
 		Assert.Equal(next.SharkScale, Scene.Get<Vector3>(bump, "m_initScale"));
 		Assert.Equal(next.RainState, Scene.Get<Rain.eState>(PlayScene.Rain, "m_state"));
+		// Its projectiles are its own count, with nothing left over from the wave before.
+		Assert.Equal(next.NbProjectiles, game.EnemyManager.NbActiveProjectiles - Projectile.NbActive);
 		Assert.Empty(Debug.Errors);
 	}
 

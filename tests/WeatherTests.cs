@@ -10,11 +10,17 @@ public class WeatherTests
 		Scene.Reset();
 		Game game = PlayScene.StartMission(eMission.mushrooms);
 		Transform camera = OTCameras.INSTANCE.GameCamera.transform;
+		// The scene's gradient sky, redrawn on each camera update.
+		MeshFilter sky = Scene.Make("Sky", null, typeof(OTGradientBackground)).GetComponent<MeshFilter>();
+		PlayScene.Frame();
+		Mesh skyMesh = sky.mesh;
 		PlayScene.PlayTo(Game.eState.Gameplay, 5);
 		PlayScene.Play(1);
 		Assert.Equal(OTOverlay.eEffect.Rainbow, OTCore.INSTANCE.Overlay.CurrentEffect);
 		Assert.True(camera.FindChild("Spiral").FindChild("Spin").gameObject.activeSelf);
 		Assert.NotEqual(0f, camera.localEulerAngles.z);
+		// The spinning camera moves the sky's corners in its one mesh; none is made anew.
+		Assert.Same(skyMesh, sky.mesh);
 
 		GoHome(game);
 		Assert.Equal(OTOverlay.eEffect.None, OTCore.INSTANCE.Overlay.CurrentEffect);
