@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Job 14, the service part: the banner per screen and per settings document (bannerads, adblock date), no-ads.
+// Ads: the banner per screen and per settings document (bannerads, adblock date), no-ads.
 public class AdsTests
 {
 	private static bool BannerOnScreen()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 16: analytics events (OTAndroidAnalytics, GAPS C.3) and the player's opt-out.
+// Analytics events (OTAndroidAnalytics) and the player's opt-out.
 public class AnalyticsTests
 {
 	// The main menu and the survival select screen as the scene holds them, after the menu has come in;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: the credits screen, opened from the settings, and its links.
+// The credits screen, opened from the settings, and its links.
 public class CreditsTests
 {
 	[Fact]

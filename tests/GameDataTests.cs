@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 3: saved progress (GameData, made by the Game object) and the unlock rules that rest on it.
+// Saved progress (GameData, made by the Game object) and the unlock rules that rest on it.
 public class GameDataTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: leaderboards and achievements: shown, and sent to Google Play only while the player is signed in.
+// Leaderboards and achievements: shown, and sent to Google Play only while the player is signed in.
 public class LeaderboardAchievementTests
 {
 	// The survival finish screen sends the best and the trophy achievements while signed in, and shows the board.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 17: the splash logos, which end by loading the level "Game".
+// The splash logos, which end by loading the level "Game".
 public class LogoTests
 {
 	// The splash scene: the logo with its toast, and the full-screen fade.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 4: the main menu (its buttons, the rate prompt every 5th start, the quit dialog on Back).
+// The main menu (its buttons, the rate prompt every 5th start, the quit dialog on Back).
 public class MenuTests
 {
 	// A start of the program with the cameras, the Game and the menu; the menu shows itself after 2 s.

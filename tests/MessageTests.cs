@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 13: messages (popup queue, news from the settings document shown once, its link).
+// Messages (popup queue, news from the settings document shown once, its link).
 public class MessageTests
 {
 	// The title of the message on screen.

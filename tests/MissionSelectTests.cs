@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Job 5: mission select and the mission lists (lock rules, prize, a tap starting the mission);
-// job 14, rewarded-video part: a video unlocks a premium mission, a skipped one does not.
+// Mission select and the mission lists (lock rules, prize, a tap starting the mission);
+// and the rewarded video: one unlocks a premium mission, a skipped one does not.
 public class MissionSelectTests
 {
 	// Cameras, the Game, the main menu and the message popup the menus rely on, the tutorial, mission select.

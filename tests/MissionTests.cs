@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: play a mission (tutorial, start, intro, gameplay, end, results, percent saved, forced mission).
+// Play a mission (tutorial, start, intro, gameplay, end, results, percent saved, forced mission).
 public class MissionTests
 {
 	[Fact]

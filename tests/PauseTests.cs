@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 8: pause (the pause button and Back during play, resume, home, the app sent to the background).
+// Pause (the pause button and Back during play, resume, home, the app sent to the background).
 public class PauseTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 11: the settings screen (music, SFX, recording, analytics, sign-in, cheat codes, credits).
+// The settings screen (music, SFX, recording, analytics, sign-in, cheat codes, credits).
 public class SettingsScreenTests
 {
 	// The settings screen as the scene holds it: a pivot with its buttons and checkboxes.

@@ -9,7 +9,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Job 2: the settings document (OTOnlineXML): the bundled copy, the online copy downloaded (GAPS C.4), kept for the next start.
+// The settings document (OTOnlineXML): the bundled copy, the online copy downloaded, kept for the next start.
 public class SettingsTests
 {
 	// A settings document as the server would hold it.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 9: the shop (no-ads and Cthulhu bought from the store, restore at start, thank-you popups, promotion window).
+// The shop (no-ads and Cthulhu bought from the store, restore at start, thank-you popups, promotion window).
 public class ShopTests
 {
 	private static Transform s_popup;

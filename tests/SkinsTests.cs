@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 10: the skins screen (unlock rules, the choice saved for the next game); Cthulhu bought from its tile.
+// The skins screen (unlock rules, the choice saved for the next game); Cthulhu bought from its tile.
 public class SkinsTests
 {
 	private static Transform s_popup;

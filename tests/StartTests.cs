@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Job 1: the start-up of OTCore and its Android services, and the OTGUI/OTTime rules every screen rests on.
+// The start-up of OTCore and its Android services, and the OTGUI/OTTime rules every screen rests on.
 public class StartTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Job 7: survival: modes, video ad every N games, waves, finish screen, best per mode, restart and home.
+// Survival: modes, video ad every N games, waves, finish screen, best per mode, restart and home.
 public class SurvivalTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 18: weather and camera effects set by a wave (rain, overlay, zoom, translate, spiral, sleepy camera, background).
+// Weather and camera effects set by a wave (rain, overlay, zoom, translate, spiral, sleepy camera, background).
 public class WeatherTests
 {
 	[Fact]
