@@ -96,7 +96,7 @@ public class OTGUIScreenAlign : MonoBehaviour
 			return transform.position;
 		
 		if (m_camera == null)
-			m_camera = (gameObject.layer == 8) ? OTCameras.INSTANCE.GUICamera.camera : OTCameras.INSTANCE.GameCamera.camera ;
+			m_camera = (gameObject.layer == (int)eLayer.GUI) ? OTCameras.INSTANCE.GUICamera.camera : OTCameras.INSTANCE.GameCamera.camera ;
 		
 		Vector3 pos = transform.position;
 		Quaternion cameraRotation = cam.transform.rotation;
@@ -138,8 +138,8 @@ public class OTGUIScreenAlign : MonoBehaviour
 
 		cam.transform.rotation = cameraRotation;
 		pos = new Vector3(
-		                  Mathf.Clamp(pos.x, -256.0f/Constants.PixelsPerUnit, 256.0f/Constants.PixelsPerUnit),
-		                  Mathf.Clamp(pos.y, -256.0f/Constants.PixelsPerUnit, 256.0f/Constants.PixelsPerUnit),
+		                  Mathf.Clamp(pos.x, -Constants.MaxScreenWidth/Constants.PixelsPerUnit, Constants.MaxScreenWidth/Constants.PixelsPerUnit),
+		                  Mathf.Clamp(pos.y, -Constants.MaxScreenHeight/Constants.PixelsPerUnit, Constants.MaxScreenHeight/Constants.PixelsPerUnit),
 		                  pos.z);
 
 		if (m_minClamp != Vector3.zero)

@@ -28,10 +28,10 @@ public class OTSpriteScrollWrap : MonoBehaviour
 			
 			if (m_scrollSpeed.x > 0)
 			{
-				if (transform.position.x - renderer.bounds.extents.x > Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (256.0f/Constants.PixelsPerUnit))){
+				if (transform.position.x - renderer.bounds.extents.x > Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (Constants.MaxScreenWidth/Constants.PixelsPerUnit))){
 					// Moves the sprite back by the full view width plus its own width, so it
 					// reappears just outside the left edge.
-					transform.position -= Vector3.right * ((Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (256.0f/Constants.PixelsPerUnit)) * 2) + (renderer.bounds.extents.x * 2));
+					transform.position -= Vector3.right * ((Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (Constants.MaxScreenWidth/Constants.PixelsPerUnit)) * 2) + (renderer.bounds.extents.x * 2));
 					
 					if (m_onWrap != null)
 						m_onWrap();
@@ -40,10 +40,10 @@ public class OTSpriteScrollWrap : MonoBehaviour
 			
 			if (m_scrollSpeed.x < 0)
 			{
-				if (transform.position.x + renderer.bounds.extents.x < Mathf.Max(m_camera.ScreenToWorldPoint(new Vector3(0, 0)).x, -(256.0f/Constants.PixelsPerUnit))){
+				if (transform.position.x + renderer.bounds.extents.x < Mathf.Max(m_camera.ScreenToWorldPoint(new Vector3(0, 0)).x, -(Constants.MaxScreenWidth/Constants.PixelsPerUnit))){
 					// Uses the right-edge width here as well, so the jump is symmetric only when
 					// the view is centred on x = 0.
-					transform.position += Vector3.right * ((Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (256.0f/Constants.PixelsPerUnit)) * 2) + (renderer.bounds.extents.x * 2));
+					transform.position += Vector3.right * ((Mathf.Min(m_camera.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x, (Constants.MaxScreenWidth/Constants.PixelsPerUnit)) * 2) + (renderer.bounds.extents.x * 2));
 					
 					if (m_onWrap != null)
 						m_onWrap();

@@ -59,8 +59,8 @@ public class ProjectileManager : MonoBehaviour
 
         proj.FruitType = type;
         proj.Type = Projectile.eType.result;
-        // Layer 8 separates result fruit from the projectiles in play.
-        go.layer = 8;
+        // The GUI layer separates result fruit from the projectiles in play.
+        go.layer = (int)eLayer.GUI;
         go.renderer.sharedMaterial = Resources.Load<Material>("Materials/FruitShadows");
         go.renderer.sortingLayerID = (int)SortingLayer.eLayer.results_4;
 

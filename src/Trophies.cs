@@ -39,7 +39,7 @@ public class Trophies : MonoBehaviour
     /// One slot per fruit type 0..20, matched to particle children by prefab name; a slot stays
     /// null when no child has that name.
     /// </summary>
-    ParticleSystem[] m_particles = new ParticleSystem[21];
+    ParticleSystem[] m_particles = new ParticleSystem[(int)Projectile.eFruitType.qty];
 
 
     #endregion
@@ -90,7 +90,7 @@ public class Trophies : MonoBehaviour
         Transform particles = transform.FindChild("Particles");
     
         // Go through particles.
-        for (int p = 0; p < 21; p++ )
+        for (int p = 0; p < (int)Projectile.eFruitType.qty; p++ )
         {
             // The child loop does not stop at the first match, so a later child with the same name
             // replaces the earlier one.
@@ -247,7 +247,7 @@ public class Trophies : MonoBehaviour
     {
         // Trophies 0-2 use pivot 0, 3-5 pivot 1, 6-8 pivot 2; the shark (9) would read index 3 and
         // go past the three pivots.
-        return m_trophyPivots[trophy/3].position;
+        return m_trophyPivots[trophy/c_nbTrophyShapes].position;
     }
 
 
