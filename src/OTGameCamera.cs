@@ -34,6 +34,7 @@ public class OTGameCamera : OTCameraBase
 	private const float m_fullScreen = 1.28f;
 	private const float m_translateSpeed = 1f;
 	private const float m_spiralSpeed = 3;
+	private const float m_volumeRestoreTime = 3;
 	private const float m_pixelRatio = 0.01f;
 
 	private Vector3 m_currentPosition = Vector3.zero;
@@ -375,7 +376,7 @@ public class OTGameCamera : OTCameraBase
 			if(AudioListener.volume != 1)
 			{
 				// Volume drifts back to 1 over about 3 seconds.
-				AudioListener.volume = Mathf.SmoothDamp(AudioListener.volume, 1, ref m_currentAudioVel, m_spiralSpeed);
+				AudioListener.volume = Mathf.SmoothDamp(AudioListener.volume, 1, ref m_currentAudioVel, m_volumeRestoreTime);
 			}
 			break;
 		case eBehaviour.sleepy:

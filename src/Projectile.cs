@@ -48,11 +48,12 @@ public class Projectile : MonoBehaviour
     // Values used to slow down the bomb when in contact with the player
     private const float c_slowDownNormTime = 0.9f;
     /// <summary>
-    /// Normalized time past which a projectile moves to the shadows_2 sorting layer, and the lowest
-    /// time-scale target allowed during the bomb slow-motion.
+    /// The lowest time-scale target allowed during the bomb slow-motion.
     /// </summary>
     private const float c_slowDownTimeScale = 0.15f;
     private const float c_minSlowDownDistance = 0.3f;
+    // Normalized time past which a projectile moves to the shadows_2 sorting layer.
+    private const float c_shadowsLayerNormTime = 0.15f;
 
     private delOnProjectileHit m_onHit = null;
 
@@ -236,7 +237,7 @@ public class Projectile : MonoBehaviour
 
         // The layer test makes the layer and order be set only once; result projectiles keep their
         // own layer.
-        if (lerp > c_slowDownTimeScale && renderer.sortingLayerID != (int)SortingLayer.eLayer.shadows_2 &&
+        if (lerp > c_shadowsLayerNormTime && renderer.sortingLayerID != (int)SortingLayer.eLayer.shadows_2 &&
             Type != eType.result)
         {
 

@@ -19,7 +19,7 @@ public class Rain : MonoBehaviour
 	};
 
 	#region Constants
-	private const float c_windTime = 0.25f;
+	private const float c_rainVolume = 0.25f;
 	
 	private const float c_lightningAvgTime = 5;
 	private const float c_lightningDeltaTime = 2;
@@ -129,8 +129,7 @@ public class Rain : MonoBehaviour
 		m_rainAudio.clip = (AudioClip)Resources.Load("Audio/rain");
 		m_rainAudio.loop = true;
 		m_rainAudio.playOnAwake = false;
-		// The volume reuses c_windTime, which is 0.25.
-		m_rainAudio.volume = c_windTime;
+		m_rainAudio.volume = c_rainVolume;
 		
 		// Wind splash
 		m_windSplash = transform.FindChild("WindSplash").GetComponent<ParticleSystem>();
