@@ -58,9 +58,9 @@ public class AnimationPrefab : MonoBehaviour
 		
 		obj.transform.parent = m_root.transform;
 		
-		PrefabTime go = new PrefabTime();
-		go.creatTime = OTCore.INSTANCE.Time.ApplicationTime;
-		go.go = obj;
-		m_prefabs.Add(go);
+		PrefabTime prefabTime = new PrefabTime();
+		prefabTime.creatTime = OTCore.INSTANCE.Time.ApplicationTime;
+		prefabTime.go = obj;
+		m_prefabs.Add(prefabTime);
 	}
 }

@@ -50,9 +50,9 @@ public class FlyManager : MonoBehaviour
 
 	void CreateFly()
 	{
-		GameObject gameObject = Instantiate(Resources.Load("Prefabs/" + c_arFlyPrefabNames[Random.Range(0, c_arFlyPrefabNames.Length)])) as GameObject;
-		gameObject.name = "fly";
-		gameObject.transform.position = GetRandomPivot().position;
+		GameObject fly = Instantiate(Resources.Load("Prefabs/" + c_arFlyPrefabNames[Random.Range(0, c_arFlyPrefabNames.Length)])) as GameObject;
+		fly.name = "fly";
+		fly.transform.position = GetRandomPivot().position;
 
 		// Reschedules after every spawn. Each reschedule also accelerates the wave's appear time.
 		CalculateNextFlyTime();

@@ -100,11 +100,11 @@ public class MenuGUIManager : MonoBehaviour
 
 	void OnDialogClose(CEvent e) 
 	{
-		AndroidDialog iosDialog = e.dispatcher as AndroidDialog;
+		AndroidDialog dialog = e.dispatcher as AndroidDialog;
 
 		// The listener is removed before reading the result so a reused dialog never calls this
 		// twice.
-		iosDialog.removeEventListener(AndroidDialog.COMPLETE, OnDialogClose);
+		dialog.removeEventListener(AndroidDialog.COMPLETE, OnDialogClose);
         AndroidDialogResult result = (AndroidDialogResult)((int)e.data);
 
 	    switch (result)

@@ -30,7 +30,7 @@ public class OTAds : MonoBehaviour
 
 	//-----------------------------------------------------------------------------------------------
 	protected VideoAdCompleteDelegate m_onVideoAdComplete;
-    protected InterstitialAdCompleteDelegate m_onInstertitialAdComplete;
+    protected InterstitialAdCompleteDelegate m_onInterstitialAdComplete;
 
 	protected eState m_state = eState.Hide;
     protected eInterstitialState m_interstitialState = eInterstitialState.idle;

@@ -69,9 +69,9 @@ public class OTTransformShake : MonoBehaviour
 
 	}
 	
-	public void SetAutoShake(bool isShaking)
+	public void SetAutoShake(bool isAutoShake)
 	{
-		m_isAutoShake = isShaking;
+		m_isAutoShake = isAutoShake;
 		m_isShaking = true;
 	}
 }

@@ -11,7 +11,7 @@ public class OTIOSiAds : OTAds
 	/// </summary>
 	public override void CreateInterstitial(InterstitialAdCompleteDelegate OnInterstitialAdComplete)
 	{
-		m_onInstertitialAdComplete = OnInterstitialAdComplete;
+		m_onInterstitialAdComplete = OnInterstitialAdComplete;
 
 		switch(m_interstitialState)
 		{
@@ -20,12 +20,12 @@ public class OTIOSiAds : OTAds
 			case eInterstitialState.idle:
 				m_interstitialState = eInterstitialState.loading;
 				iAdBannerController.instance.LoadInterstitialAd();
-				if (m_onInstertitialAdComplete != null)
+				if (m_onInterstitialAdComplete != null)
 				{
-					m_onInstertitialAdComplete(false, "Interstitial ad\nnot ready\n\nplease try again");
+					m_onInterstitialAdComplete(false, "Interstitial ad\nnot ready\n\nplease try again");
 				}
 				// Clears the callback so a later finish or fail does not call this caller.
-				m_onInstertitialAdComplete = null;
+				m_onInterstitialAdComplete = null;
 				break;
 			case eInterstitialState.ready:
 				m_interstitialState = eInterstitialState.showing;
@@ -144,12 +144,12 @@ public class OTIOSiAds : OTAds
 	{
 		Debug.Log("OnInterstitialFinish");
 		
-		if (m_onInstertitialAdComplete != null)
+		if (m_onInterstitialAdComplete != null)
 		{
-			m_onInstertitialAdComplete(true, string.Empty);
+			m_onInterstitialAdComplete(true, string.Empty);
 		}
 		
-		m_onInstertitialAdComplete = null;
+		m_onInterstitialAdComplete = null;
 		
 		m_interstitialState = eInterstitialState.loading;
 		iAdBannerController.instance.LoadInterstitialAd();
@@ -166,12 +166,12 @@ public class OTIOSiAds : OTAds
 	{
 		Debug.Log("OnInterstitialFail");
 		
-		if (m_onInstertitialAdComplete != null)
+		if (m_onInterstitialAdComplete != null)
 		{
-			m_onInstertitialAdComplete(false, "Interstitial failed\n\nplease try again");
+			m_onInterstitialAdComplete(false, "Interstitial failed\n\nplease try again");
 		}
 		
-		m_onInstertitialAdComplete = null;
+		m_onInterstitialAdComplete = null;
 		// A failed load returns to idle, so the next request starts a new load.
 		m_interstitialState = eInterstitialState.idle;
 	}

@@ -44,19 +44,19 @@ public class PlayerHunger : MonoBehaviour
 
 	void Start()
 	{
-		GameObject gameObject = null;
+		GameObject meterObject = null;
 		
 		switch (Game.INSTANCE.GetCurrentWave().MissionSkin)
 		{
 			case eMissionSkin.retro:
-				gameObject = Instantiate(Resources.Load("Prefabs/HungerMeterRetro")) as GameObject;
+				meterObject = Instantiate(Resources.Load("Prefabs/HungerMeterRetro")) as GameObject;
 				break;
 			default:
-				gameObject = Instantiate(Resources.Load("Prefabs/HungerMeter2")) as GameObject;
+				meterObject = Instantiate(Resources.Load("Prefabs/HungerMeter2")) as GameObject;
 				break;
 		}
 
-		m_meter = gameObject.GetComponent<HungerMeter2>();
+		m_meter = meterObject.GetComponent<HungerMeter2>();
 
 		m_totalHunger = Game.INSTANCE.GetCurrentWave().TotalHunger;
 		m_hunger = m_totalHunger;

@@ -62,7 +62,7 @@ public class PlayerScore : MonoBehaviour
 		}
 		else if (Game.INSTANCE.Mode == Game.eMode.mission)
 		{
-			bool bIsAnyMissionComplete = true;
+			bool bAreAllMissionsComplete = true;
 			bool bAreAllMissionsPerfect = true;
 
 			for (int iMissionId = 0; iMissionId < Constants.ThreeStarsNb; ++iMissionId)
@@ -70,7 +70,7 @@ public class PlayerScore : MonoBehaviour
 				// A mission at 0% stops the loop and clears both flags.
 				if (Game.INSTANCE.GameData.GetMissionPercent(iMissionId) == 0)
 				{
-					bIsAnyMissionComplete = false;
+					bAreAllMissionsComplete = false;
 					bAreAllMissionsPerfect = false;
 					break;
 				}
@@ -82,7 +82,7 @@ public class PlayerScore : MonoBehaviour
 				}
 			}
 
-			if (bIsAnyMissionComplete)
+			if (bAreAllMissionsComplete)
 			{
 				OTCore.INSTANCE.Achievement.ReportAchievement(Constants.AchievementAllComplete);
 			}

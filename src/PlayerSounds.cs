@@ -170,10 +170,10 @@ public class PlayerSounds : MonoBehaviour
 	
 	AudioSource CreateAudioSource(string name, string path)
 	{
-		GameObject gameObject = new GameObject(name);
+		GameObject soundObject = new GameObject(name);
 		
-		gameObject.transform.parent = m_rootSounds.transform;
-		AudioSource sound = gameObject.AddComponent<AudioSource>();
+		soundObject.transform.parent = m_rootSounds.transform;
+		AudioSource sound = soundObject.AddComponent<AudioSource>();
 		
 		// If no clip is found at the path, the source is left with no clip.
 		sound.clip = (AudioClip)Resources.Load<AudioClip>(path);

@@ -21,10 +21,10 @@ public class XScaleModifayer : MonoBehaviour {
 		Rect objectBounds = PreviewScreenUtil.getObjectBounds(this.gameObject);
 		
 		// XMaxSize is a percentage of screen width: 10 on a 1080-pixel screen allows 108.
-		float MaxLocation = Screen.width/100f * XMaxSize;
-		if (objectBounds.width < MaxLocation && scaleDownOnly) return;
+		float maxWidth = Screen.width/100f * XMaxSize;
+		if (objectBounds.width < maxWidth && scaleDownOnly) return;
 		
-		float scale = (MaxLocation)/objectBounds.width;
+		float scale = (maxWidth)/objectBounds.width;
 		transform.localScale = transform.localScale*scale;
 	}
 }
