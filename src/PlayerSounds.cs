@@ -176,7 +176,7 @@ public class PlayerSounds : MonoBehaviour
 		AudioSource sound = soundObject.AddComponent<AudioSource>();
 		
 		// If no clip is found at the path, the source is left with no clip.
-		sound.clip = (AudioClip)Resources.Load<AudioClip>(path);
+		sound.clip = Resources.Load<AudioClip>(path);
 		
 		return sound;
 	}
